@@ -1,0 +1,247 @@
+using Android.Views;
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using torreTo.Popups;
+using torreTo.Views;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Xamarin.Essentials;
+using System.Net.Http;
+using Newtonsoft.Json;
+using torreTo.Droid;
+using torreTo.Droid.Models;
+
+namespace torreTo.Droid
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Hours : ContentPage
+    {
+        public string _user_id { get; set; }
+        public string _UserName { get; set; }
+
+        /// <summary>
+        /// Sixteen slots, one per day. A response with more than sixteen items overflows these
+        /// arrays in OnAppearing.
+        /// </summary>
+        string[] fecha = new string[16];
+        string[] hora = new string[16];
+        string[] horaSalida = new string[16];
+        string[] memo = new string[16];
+
+        string[] hora2TIN = new string[16];
+        string[] hora2TOUT = new string[16];
+        string[] memo2T = new string[16];
+        string[] OT1 = new string[16];
+
+        public int indice1 = 15;
+
+        public Hours()
+        {
+            InitializeComponent();
+        }
+
+        protected async override void OnAppearing()
+        {
+            List<torreTo.Droid.Data.tblUser> _usuario2 = await App.Database.GetUsuario();
+
+            if (_usuario2.Count >= 1)
+            {
+                string _UserId = _usuario2[0].user_id;
+                string _UserName = _usuario2[0].nombre + " " + _usuario2[0].lastname;
+                string _Empresa = _usuario2[0].empresa;
+                empresa1.Text = _Empresa;
+                usuario.Text = _UserName;
+
+                List<JsonModelResponse_Horas> _usuarios = new List<JsonModelResponse_Horas>();
+                _usuarios = await App.JsonManager.API_Horas(_UserId);
+                int i = 0;
+                foreach (var item in _usuarios)
+                {
+                    fecha[i] = item.fecha.ToString();
+                    hora[i] = item.hora.ToString();
+                    horaSalida[i] = item.horaSalida.ToString();
+                    memo[i] = item.memo.ToString();
+                    hora2TIN[i] = item.hora2TIN.ToString();
+                    hora2TOUT[i] = item.hora2TOUT.ToString();
+                    memo2T[i] = item.memo2T.ToString();
+                    OT1[i] = item.OT.ToString();
+
+                    i = i + 1;
+                }
+
+                // Starts on the last day received. With an empty response the index is held at 0,
+                // where fecha is null.
+                indice1 = i - 1;
+                if (indice1 < 0)
+                    indice1 = 0;
+
+                Muestra();
+            }
+
+        }
+
+        async void btnCancel_Clicked(object sender, EventArgs e)
+        {
+
+            try
+            {
+                await Navigation.PushModalAsync(new Check());
+
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Uh oh", ex.Message, "OK");
+            }
+
+        }
+
+        private void Menos_Clicked(object sender, EventArgs e)
+        {
+           if (indice1 <= 0)
+               indice1 = 0;
+            else
+                indice1--;
+
+            Muestra();
+        }
+
+        private void Mas_Clicked(object sender, EventArgs e)
+        {
+            // The upper bound is fixed at 15, not at the count loaded. Stepping past the last
+            // loaded day reaches null entries.
+            if (indice1 >= 15)
+                indice1 = 15;
+            else
+                indice1++;
+
+            Muestra();
+        }
+        
+        public void Muestra()
+        {
+            int total = 0;
+            int total2 = 0;
+            int totalt = 0;
+            int hora = 0;
+            int min = 0;
+            
+
+
+            // A bare "0" from the data is rewritten in the array itself, so it stays "00:00" when
+            // the user comes back to this day.
+            if (this.hora[indice1] == "0") this.hora[indice1] = "00:00";
+            if (this.horaSalida[indice1] == "0") this.horaSalida[indice1] = "00:00";
+            if (this.hora2TIN[indice1] == "0") this.hora2TIN[indice1] = "00:00";
+            if (this.hora2TOUT[indice1] == "0") this.hora2TOUT[indice1] = "00:00";
+            if (this.OT1[indice1] == "0") this.OT1[indice1] = "00:00";
+            
+
+
+
+            start1.Text = this.hora[indice1];
+            end1.Text = this.horaSalida[indice1];
+            start2.Text = this.hora2TIN[indice1];
+            end2.Text = this.hora2TOUT[indice1];
+            ot.Text = this.OT1[indice1];
+
+            string min1 = "";
+            // Parsed with the current culture; only the display uses en-US.
+            DateTime tempDate = Convert.ToDateTime(this.fecha[indice1]);
+
+            Fecha.Text = tempDate.ToString("ddd d MMM", 
+                                   CultureInfo.CreateSpecificCulture("en-US"));
+
+            //Labels de las horas
+            //First Shift - primer lbl hora
+            if ((end1.Text == "00:00")||(end1.Text == "0"))
+            {
+                totalCantidad.Text = "0:0";
+                return;
+            }
+
+            DateTime tempHora1 = Convert.ToDateTime(this.hora[indice1]);
+            DateTime tempHora2 = Convert.ToDateTime(this.horaSalida[indice1]);
+            DateTime tempHora3 = Convert.ToDateTime(this.OT1[indice1]);
+
+            // Counts the minutes left in the start hour plus the minutes into the end hour, then
+            // the whole hours between. For example, 08:15 to 10:40 gives (60-15)+40 = 85, plus
+            // 2*60 = 205 minutes.
+            total = (60 - tempHora1.Minute) + tempHora2.Minute;
+            total = total + ((tempHora2.Hour - tempHora1.Hour) * 60);
+
+            // When start and end fall in the same hour, the first step counted one hour too many.
+            // For example, 08:10 to 08:50 gives 50+50 = 100, minus 60 = 40.
+            if (tempHora1.Hour == tempHora2.Hour)
+                total = total - 60;
+
+            //Verificar si es un turno completo
+            if (end1.Text == "23:59")
+            {
+                end1.Text = "NS";
+
+                min = tempHora3.Minute;
+                hora = tempHora3.Hour;
+
+                // With an overtime of 02:30 this adds 30+120-60 = 90 minutes.
+                total = total + min + (hora * 60) - 60;
+            }
+
+            //labels de las horas
+            //segundo turno
+            if ((end2.Text == "00:00")||(end2.Text == "0"))
+            {
+                total2 = 0;
+            }
+            else
+            {
+                var tempHora2In = Convert.ToDateTime(this.hora2TIN[indice1]);
+                var tempHora2Out = Convert.ToDateTime(this.hora2TOUT[indice1]);
+
+                total2 = (60 - tempHora2In.Minute) + tempHora2Out.Minute;
+                total2 = total2 + ((tempHora2Out.Hour - tempHora2In.Hour) * 60);
+
+                if (tempHora2In.Hour == tempHora2Out.Hour)
+                    total2 = total2 - 60;
+
+                //Verificar si es un turno completo
+                if (end2.Text == "23:59")
+                {
+                    end2.Text = "NS";
+
+                    // This reuses the same overtime value as the first shift. If both shifts end
+                    // at 23:59, it is added to each of them.
+                    min = tempHora3.Minute;
+                    hora = tempHora3.Hour;
+
+                    total2 = total2 + min + (hora * 60) - 60;
+                }
+            }
+
+            totalt = total + total2;
+
+            hora = totalt / 60;
+
+            min = totalt - (hora * 60);
+
+            // A negative total, for example when the end is before the start, leaves the previous
+            // total text on screen.
+            if (hora >= 0 && min >= 0)
+            {
+                // Minutes are padded to two digits but hours are not. For example, 125 minutes
+                // shows as "2:05".
+                if (min < 10)
+                {
+                    min1 = "0";
+                    min1 = min1 + Convert.ToString(min);
+                    totalCantidad.Text = Convert.ToString(hora) + ":" + min1;
+                }
+                else
+                {
+                    totalCantidad.Text = Convert.ToString(hora) + ":" + Convert.ToString(min);
+                }
+            }
+
+        }
+    }
+}
