@@ -11,8 +11,6 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using torreTo.Droid.Helpers;
-using torreTo.Droid.Comportamiento.Permisos;
-using Android.Content;
 using Android.App;
 using Android.OS;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
@@ -57,10 +55,19 @@ namespace torreTo.Droid
         }
         protected override void OnStart()
         {
+            _ = timerInicio();
         }
 
+        // One position goes out each Constants.milisegundosSegundoPlano until a check-out is stored
+        // today.
         private async Task timerInicio()
         {
+            await ValidaCheckOut();
+            while (_esCheckOut == 0)
+            {
+                await timer();
+                await ValidaCheckOut();
+            }
         }
 
         csRastreo objcsRastreo = new csRastreo();

@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using Android.App;
 using Android.OS;
 using Android.Runtime;
-using Android.Views;
-using Android.Widget;
 using Xamarin.Forms.Xaml;
 using System.Threading.Tasks;
 using torreTo.Droid.Comportamiento;
 using torreTo.Droid.Data;
 using torreTo.Droid.Models;
-using Android.Content;
 using torreTo.Droid.Conexion;
 using torreTo.Droid.JSON;
 

@@ -2,7 +2,6 @@ using ImageCircle.Forms.Plugin.Abstractions;
 using System;
 using System.Collections.Generic;
 using torreTo.Droid.Data;
-using torreTo.Droid.Interfaces;
 using torreTo.Droid.Models;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using torreTo.Droid.Data;
-using torreTo.Droid.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Acr.UserDialogs;

@@ -1,9 +1,6 @@
-using Android.Views;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using torreTo.Popups;
-using torreTo.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;

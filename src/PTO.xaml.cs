@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 using torreTo.Droid;
 using torreTo.Droid.Data;
 using torreTo.Droid.Comportamiento;
-using Android.Net;
 
 namespace torreTo.Droid
 {

@@ -1,0 +1,57 @@
+// Test helper: a phone with an empty local database (HOME in a new folder, the app's cached
+// database dropped), driven through MainActivity and the text screen's commands.
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using Android.App;
+using Android.OS;
+using torreTo.Droid;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace torreTo.Tests
+{
+    public sealed class Telefono : IDisposable
+    {
+        readonly SynchronizationContext contextoPrueba = SynchronizationContext.Current;
+
+        public Telefono()
+        {
+            Carpeta = Directory.CreateTempSubdirectory("telefono").FullName;
+            Environment.SetEnvironmentVariable("HOME", Carpeta);
+            Environment.SetEnvironmentVariable("GEO_FIX", null);
+            typeof(App).GetField("database", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        }
+
+        public string Carpeta { get; }
+
+        /// <summary>Starts MainActivity as Android does, then runs the screen over the commands.</summary>
+        public string Lanzar(params string[] comandos)
+        {
+            new Instrumentation().CallActivityOnCreate(new MainActivity(), null);
+            return Ejecutar(comandos);
+        }
+
+        /// <summary>Runs the screen over the commands (one a line, as typed); returns what it printed.</summary>
+        public string Ejecutar(params string[] comandos)
+        {
+            try
+            {
+                return Looper.Run(new StringReader(string.Join("\n", comandos)));
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(contextoPrueba);
+            }
+        }
+
+        /// <summary>What the last command printed: its alerts, then the screen.</summary>
+        public static string Ultimo(string salida) => salida.Substring(salida.LastIndexOf("> "));
+
+        public void Dispose()
+        {
+        }
+    }
+}
