@@ -1,12 +1,18 @@
 // Test helper: a phone with an empty local database (HOME in a new folder, the app's cached
-// database dropped), driven through MainActivity and the text screen's commands.
+// database dropped), driven through MainActivity and the text screen's commands, against a fresh
+// back end started in-process on a free loopback port.
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Android.App;
 using Android.OS;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
 using torreTo.Droid;
+using torreTo.Droid.JSON;
+using torreTo.Server;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -23,9 +29,21 @@ namespace torreTo.Tests
             Environment.SetEnvironmentVariable("HOME", Carpeta);
             Environment.SetEnvironmentVariable("GEO_FIX", null);
             typeof(App).GetField("database", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+
+            Servidor = torreTo.Server.Servidor.Crear(new[] { "--urls", "http://127.0.0.1:0", "--fotos", Path.Combine(Carpeta, "fotos") });
+            Servidor.StartAsync().Wait();
+            string url = Servidor.Urls.First() + "/";
+            Constants.Api_Host = url;
+            Constants.API_FotoPerfil = url + "torreTo/photos/";
+            Constants.API_RegistraFoto = url + "torreTo/registraperfilUserXX.php?";
         }
 
         public string Carpeta { get; }
+
+        public WebApplication Servidor { get; }
+
+        /// <summary>The back end's state.</summary>
+        public Estado Estado => Servidor.Services.GetRequiredService<Estado>();
 
         /// <summary>Starts MainActivity as Android does, then runs the screen over the commands.</summary>
         public string Lanzar(params string[] comandos)
@@ -52,6 +70,7 @@ namespace torreTo.Tests
 
         public void Dispose()
         {
+            Servidor.DisposeAsync().AsTask().Wait();
         }
     }
 }
