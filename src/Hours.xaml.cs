@@ -32,6 +32,7 @@ namespace torreTo.Droid
         string[] OT1 = new string[16];
 
         public int indice1 = 15;
+        public int indiceUltimo = 15;
 
         public Hours()
         {
@@ -72,6 +73,7 @@ namespace torreTo.Droid
                 indice1 = i - 1;
                 if (indice1 < 0)
                     indice1 = 0;
+                indiceUltimo = indice1;
 
                 Muestra();
             }
@@ -105,10 +107,9 @@ namespace torreTo.Droid
 
         private void Mas_Clicked(object sender, EventArgs e)
         {
-            // The upper bound is fixed at 15, not at the count loaded. Stepping past the last
-            // loaded day reaches null entries.
-            if (indice1 >= 15)
-                indice1 = 15;
+            // The upper bound is the last day loaded, so Next Day never steps onto an empty entry.
+            if (indice1 >= indiceUltimo)
+                indice1 = indiceUltimo;
             else
                 indice1++;
 

@@ -52,6 +52,10 @@ namespace torreTo.Tests
             return Ejecutar(comandos);
         }
 
+        /// <summary>Launches the app and logs in for the first time, agreeing to the disclaimer.</summary>
+        public string Entrar(string usuario, string clave, params string[] despues) =>
+            Lanzar(new[] { "type UserIDEntry " + usuario, "type PasswordEntry " + clave, "tap btnLogin", "tap btnAgree" }.Concat(despues).ToArray());
+
         /// <summary>Runs the screen over the commands (one a line, as typed); returns what it printed.</summary>
         public string Ejecutar(params string[] comandos)
         {
