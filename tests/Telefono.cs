@@ -57,11 +57,16 @@ namespace torreTo.Tests
             Lanzar(new[] { "type UserIDEntry " + usuario, "type PasswordEntry " + clave, "tap btnLogin", "tap btnAgree" }.Concat(despues).ToArray());
 
         /// <summary>Runs the screen over the commands (one a line, as typed); returns what it printed.</summary>
-        public string Ejecutar(params string[] comandos)
+        public string Ejecutar(params string[] comandos) => Correr(new StringReader(string.Join("\n", comandos)));
+
+        /// <summary>Leaves the phone alone for a while, its main thread running meanwhile.</summary>
+        public void Esperar(int milisegundos) => Correr(new Pausa(milisegundos));
+
+        string Correr(TextReader entrada)
         {
             try
             {
-                return Looper.Run(new StringReader(string.Join("\n", comandos)));
+                return Looper.Run(entrada);
             }
             finally
             {
@@ -71,6 +76,20 @@ namespace torreTo.Tests
 
         /// <summary>What the last command printed: its alerts, then the screen.</summary>
         public static string Ultimo(string salida) => salida.Substring(salida.LastIndexOf("> "));
+
+        /// <summary>Input that nobody types for a while, then ends.</summary>
+        sealed class Pausa : TextReader
+        {
+            readonly int milisegundos;
+
+            public Pausa(int milisegundos) => this.milisegundos = milisegundos;
+
+            public override string ReadLine()
+            {
+                Thread.Sleep(milisegundos);
+                return null;
+            }
+        }
 
         public void Dispose()
         {
