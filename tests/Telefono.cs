@@ -94,6 +94,7 @@ namespace torreTo.Tests
         public void Dispose()
         {
             Servidor.DisposeAsync().AsTask().Wait();
+            Directory.Delete(Carpeta, true);
         }
     }
 }
