@@ -71,7 +71,7 @@ namespace torreTo.Droid
                         ingresoValor.Text = itemUser.ingreso.ToString();
                         edificioValor.Text = itemUser.edificio.ToString();
                         ubicacion = itemUser.foto.ToString();
-                        foto.Source = "https://www.timetracker.example/photos/" + ubicacion;
+                        foto.Source = JSON.Constants.API_FotoPerfil + ubicacion;
 					}
                 }
             }

@@ -162,16 +162,13 @@ namespace torreTo.Droid
             DateTime tempHora2 = Convert.ToDateTime(this.horaSalida[indice1]);
             DateTime tempHora3 = Convert.ToDateTime(this.OT1[indice1]);
 
-            // Counts the minutes left in the start hour plus the minutes into the end hour, then
-            // the whole hours between. For example, 08:15 to 10:40 gives (60-15)+40 = 85, plus
-            // 2*60 = 205 minutes.
-            total = (60 - tempHora1.Minute) + tempHora2.Minute;
+            // Counts the minutes from the start minute to the end minute, then the whole hours
+            // between. For example, 08:15 to 10:40 gives 40-15 = 25, plus 2*60 = 145 minutes.
+            total = tempHora2.Minute - tempHora1.Minute;
             total = total + ((tempHora2.Hour - tempHora1.Hour) * 60);
 
-            // When start and end fall in the same hour, the first step counted one hour too many.
-            // For example, 08:10 to 08:50 gives 50+50 = 100, minus 60 = 40.
-            if (tempHora1.Hour == tempHora2.Hour)
-                total = total - 60;
+            // Start and end in the same hour need nothing more.
+            // For example, 08:10 to 08:50 gives 50-10 = 40.
 
             //Verificar si es un turno completo
             if (end1.Text == "23:59")
@@ -181,8 +178,8 @@ namespace torreTo.Droid
                 min = tempHora3.Minute;
                 hora = tempHora3.Hour;
 
-                // With an overtime of 02:30 this adds 30+120-60 = 90 minutes.
-                total = total + min + (hora * 60) - 60;
+                // With an overtime of 02:30 this adds 30+120 = 150 minutes.
+                total = total + min + (hora * 60);
             }
 
             //labels de las horas
@@ -196,11 +193,8 @@ namespace torreTo.Droid
                 var tempHora2In = Convert.ToDateTime(this.hora2TIN[indice1]);
                 var tempHora2Out = Convert.ToDateTime(this.hora2TOUT[indice1]);
 
-                total2 = (60 - tempHora2In.Minute) + tempHora2Out.Minute;
+                total2 = tempHora2Out.Minute - tempHora2In.Minute;
                 total2 = total2 + ((tempHora2Out.Hour - tempHora2In.Hour) * 60);
-
-                if (tempHora2In.Hour == tempHora2Out.Hour)
-                    total2 = total2 - 60;
 
                 //Verificar si es un turno completo
                 if (end2.Text == "23:59")
@@ -212,7 +206,7 @@ namespace torreTo.Droid
                     min = tempHora3.Minute;
                     hora = tempHora3.Hour;
 
-                    total2 = total2 + min + (hora * 60) - 60;
+                    total2 = total2 + min + (hora * 60);
                 }
             }
 

@@ -95,7 +95,6 @@ namespace torreTo.Droid
                 await DisplayAlert("Photos Not Supported", ":( Permission not granted to photos.", "OK");
                 return;
             }
-            UploadPictureButton.IsVisible = false;
             file = await Plugin.Media.CrossMedia.Current.PickPhotoAsync(
                 new Plugin.Media.Abstractions.PickMediaOptions
                 {
@@ -105,7 +104,7 @@ namespace torreTo.Droid
 
             if (file == null)
                 return;
-
+            UploadPictureButton.IsVisible = false;
 
             _fotoFile = file;
             // Keeps only the file name, splitting on both separators. For example,

@@ -115,10 +115,6 @@ namespace torreTo.Droid
                 return;
             }
 
-            // Hidden before the picker opens and not shown again when the pick is cancelled, so a
-            // cancelled pick leaves no way to retry on this page.
-            UploadPictureButton.IsVisible = false;
-
             file = await CrossMedia.Current.PickPhotoAsync(new PickMediaOptions
             {
                 PhotoSize = PhotoSize.Small
@@ -127,6 +123,8 @@ namespace torreTo.Droid
             if (file == null)
                 return;
 
+            // Hidden only once a photo is picked, so a cancelled pick leaves it to pick again.
+            UploadPictureButton.IsVisible = false;
             _fotoFile = file;
             // Keeps only the text after the last backslash and then the last slash, e.g.
             // "/storage/DCIM/a.jpg" gives "a.jpg".

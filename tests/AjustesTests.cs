@@ -52,6 +52,9 @@ namespace torreTo.Tests
                 string camara = Telefono.Ultimo(telefono.Entrar("ana", "ana2026", "tap btnSettings", "tap btnFoto", "tap TakePictureButton"));
                 Assert.Contains("[alert] No camera: No camera available [OK]", camara);
 
+                string cancelada = Telefono.Ultimo(telefono.Ejecutar("tap UploadPictureButton", ""));
+                Assert.Contains("button UploadPictureButton: Load Picture\n", cancelada);
+
                 string elegida = Telefono.Ultimo(telefono.Ejecutar("tap UploadPictureButton", foto));
                 Assert.Contains("image Image1: (picture)\nbutton TakePictureButton: Take Picture\nbutton btnOk: Select Picture\n", elegida);
 

@@ -69,7 +69,7 @@ namespace torreTo.Tests
                 Assert.Contains("picker empleado: Select a Employee | 0: Lopez Ana | 1: Garcia Luis | selected: none\n", lista);
 
                 string luis = Telefono.Ultimo(telefono.Ejecutar("pick empleado 1"));
-                Assert.Contains("image foto: https://www.timetracker.example/photos/luis.jpg\n", luis);
+                Assert.Contains($"image foto: {Constants.API_FotoPerfil}luis.jpg\n", luis);
                 Assert.Contains("label statusValor: Inactive\n", luis);
                 Assert.Contains("label ingresoValor: 2022-09-01\n", luis);
                 Assert.Contains("label edificioValor: 200 Oak Ave\n", luis);
@@ -102,6 +102,9 @@ namespace torreTo.Tests
 
                 string camara = Telefono.Ultimo(telefono.Entrar("marta", "jefa2026", "tap btnSettings", "tap btnFoto", "tap TakePictureButton"));
                 Assert.Contains("[alert] No camera: No camera available [OK]\n== WebFotoMgr", camara);
+
+                string cancelada = Telefono.Ultimo(telefono.Ejecutar("tap UploadPictureButton", ""));
+                Assert.Contains("button UploadPictureButton: Load Picture\n", cancelada);
 
                 string subida = Telefono.Ultimo(telefono.Ejecutar("tap UploadPictureButton", foto, "tap btnOk"));
                 Assert.Contains("[alert] Photo:  photo updated [OK]", subida);

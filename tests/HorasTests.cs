@@ -12,6 +12,7 @@ namespace torreTo.Tests
                 string ultimo = Telefono.Ultimo(telefono.Entrar("ana", "ana2026", "tap btnCheckHours"));
                 Assert.Contains("label usuario: Ana Lopez\nlabel Fecha: Thu 10 Dec\n", ultimo);
                 Assert.Contains("label start1: 09:00\nlabel end1: 17:00\n", ultimo);
+                Assert.Contains("label totalCantidad: 8:00\n", ultimo);
 
                 string nocturno = Telefono.Ultimo(telefono.Ejecutar("tap menos"));
                 Assert.Contains("label Fecha: Tue 8 Dec\n", nocturno);
@@ -23,7 +24,7 @@ namespace torreTo.Tests
                 Assert.Contains("label Fecha: Mon 7 Dec\n", dosTurnos);
                 Assert.Contains("label start1: 08:00\nlabel end1: 12:30\n", dosTurnos);
                 Assert.Contains("label start2: 13:30\nlabel end2: 17:45\n", dosTurnos);
-                Assert.Contains("label totalCantidad: 10:45\n", dosTurnos);
+                Assert.Contains("label totalCantidad: 8:45\n", dosTurnos);
 
                 // Next Day stops at the last day loaded.
                 string fin = Telefono.Ultimo(telefono.Ejecutar("tap mas", "tap mas", "tap mas"));
