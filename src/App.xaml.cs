@@ -42,12 +42,13 @@ namespace torreTo.Droid
                 {
                     try
                     {
-                        // If creating the database throws, the error is swallowed and null is
-                        // returned; the next access tries again because the field stays null.
+                        // If creating the database throws, the error goes to the caller; the next
+                        // access tries again because the field stays null.
                         database = new ItemDatabase(DependencyService.Get<IFileDataBaseHelper>().GetLocalFilePath("RAISQLite.db3"));
                     }
                     catch
                     {
+                        throw;
                     }
                 }
                 return database;
@@ -87,6 +88,7 @@ namespace torreTo.Droid
                 try
                 {
                     CancellationToken.Token.ThrowIfCancellationRequested();
+                    // Unwrap waits for the send itself, and its errors reach the catch below.
                     await Task.Delay(Constants.milisegundosSegundoPlano, CancellationToken.Token).ContinueWith(async task =>
                     {
                         // ContinueWith runs even when the delay was cancelled, so this check is
@@ -104,7 +106,7 @@ namespace torreTo.Droid
                             });
 
                         }
-                    });
+                    }).Unwrap();
                 }
 
                 catch (Exception)

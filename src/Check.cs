@@ -42,9 +42,10 @@ namespace torreTo.Droid
         {
             base.OnAppearing();
 
-            // The memo editor starts hidden; only the Memo and Memo 2nd Shift buttons reveal it,
-            // and only a check-out sends its text.
+            // The memo editor starts hidden and the profile block shown; only the Memo and Memo
+            // 2nd Shift buttons swap them, and only a check-out sends the memo's text.
             stackMemo.IsVisible = false;
+            stackLabel.IsVisible = true;
             //usuario
             var varUsuario = await App.Database.GetUsuario();
             // Only the first user row is read, so one stored user is assumed; with no rows the
@@ -59,13 +60,13 @@ namespace torreTo.Droid
                 var tbluser_foto = varUsuario[0].foto;
 
                 // With no stored photo name, the photo name comes from the first element of the
-                // employee-data API result; an empty result list would throw here, and the
-                // exception is not caught in this method.
+                // employee-data API result; an empty result leaves the name empty.
                 if (string.IsNullOrEmpty(tbluser_foto) == true)
                 {
                     List<JsonModelResponse_EmpleadosDatos> varEmpleaado = null;
                     varEmpleaado = await App.JsonManager.API_EmpleadosDatos(tbluser_user_id);
-                    tbluser_foto = varEmpleaado[0].foto;
+                    if (varEmpleaado.Count > 0)
+                        tbluser_foto = varEmpleaado[0].foto;
                 }
 
 
@@ -334,9 +335,9 @@ namespace torreTo.Droid
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                await DisplayAlert("GPS Signal Not Found", " Please Turn ON Location Services  to Check-In / Check Out", "OK");
+                await DisplayAlert("GPS Signal Not Found", " Please Turn ON Location Services  to Check-In / Check Out" + ex.Message.ToString(), "OK");
             }
         }
 
@@ -430,9 +431,9 @@ namespace torreTo.Droid
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                await DisplayAlert("GPS Signal Not Found", " Please Turn ON Location Services  to Check-In / Check Out", "OK");
+                await DisplayAlert("GPS Signal Not Found", " Please Turn ON Location Services  to Check-In / Check Out" + ex.Message.ToString(), "OK");
             }
         }
 
@@ -471,9 +472,9 @@ namespace torreTo.Droid
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                await DisplayAlert("GPS Signal Not Found", " Please Turn ON Location Services  to Check-In / Check Out", "OK");
+                await DisplayAlert("GPS Signal Not Found", " Please Turn ON Location Services  to Check-In / Check Out" + ex.Message.ToString(), "OK");
             }
         }
 
@@ -513,9 +514,9 @@ namespace torreTo.Droid
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                await DisplayAlert("GPS Signal Not Found", " Please Turn ON Location Services  to Check-In / Check Out", "OK");
+                await DisplayAlert("GPS Signal Not Found", " Please Turn ON Location Services  to Check-In / Check Out" + ex.Message.ToString(), "OK");
             }
         }
 

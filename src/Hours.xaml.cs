@@ -216,8 +216,8 @@ namespace torreTo.Droid
 
             min = totalt - (hora * 60);
 
-            // A negative total, for example when the end is before the start, leaves the previous
-            // total text on screen.
+            // A negative total, for example when the end is before the start, shows "0:0" as a day
+            // with no check-out does, never the previous day's total.
             if (hora >= 0 && min >= 0)
             {
                 // Minutes are padded to two digits but hours are not. For example, 125 minutes
@@ -232,6 +232,10 @@ namespace torreTo.Droid
                 {
                     totalCantidad.Text = Convert.ToString(hora) + ":" + Convert.ToString(min);
                 }
+            }
+            else
+            {
+                totalCantidad.Text = "0:0";
             }
 
         }

@@ -23,7 +23,8 @@ namespace torreTo.Droid
         protected override async void OnAppearing()
         {
             base.OnAppearing();
-            PTOConfirm.IsVisible = true;
+            // The confirmation shows only once a PTO request has been sent.
+            PTOConfirm.IsVisible = false;
             await CargaDatos();
         }
 
@@ -75,8 +76,7 @@ namespace torreTo.Droid
                     btnPto.IsVisible = false;
                     PTOConfirm.IsVisible = true;
 
-                    // The server's reply replaces the "PTO Confirm" label text; the label is
-                    // already visible from OnAppearing.
+                    // The server's reply replaces the "PTO Confirm" label text, shown from now on.
                     PTOConfirm.Text = resultado.ToString();
                 }
                 else

@@ -54,7 +54,8 @@ namespace torreTo.Droid
 
 					_jsonResponse = await App.JsonManager.API_EmpleadosDatos(userId);
 
-					fotoNombre = _jsonResponse[0].foto;
+					if (_jsonResponse.Count > 0)
+						fotoNombre = _jsonResponse[0].foto;
 				}
 
 				_user_id = userId;
@@ -115,7 +116,12 @@ namespace torreTo.Droid
 		{
 			try
 			{
-				if(pass1.Text == pass2.Text)
+				// An empty new password is never sent.
+				if(string.IsNullOrEmpty(pass1.Text))
+				{
+					await DisplayAlert(" Warning !!", "Please type the new password ", "OK");
+				}
+				else if(pass1.Text == pass2.Text)
 				{
 					List<JsonModelResponse_Login> _jsonResponse = null;
 					_jsonResponse = await App.JsonManager.API_Password(_user_id, pass1.Text);
@@ -127,8 +133,8 @@ namespace torreTo.Droid
 					await DisplayAlert(" Warning !!", "Passwords do not match, Please try again ", "OK");
 				}
 
-				// Runs on both the match and mismatch paths, so the password panel always closes
-				// and both entries are cleared after any attempt.
+				// Runs on every path, so the password panel always closes and both entries are
+				// cleared after any attempt.
 				stkpassword.IsVisible = false;
 				pass1.Text = string.Empty;
 				pass2.Text = string.Empty;

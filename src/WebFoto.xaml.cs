@@ -73,7 +73,8 @@ namespace torreTo.Droid
                 return;
             }
 
-            var file = await Plugin.Media.CrossMedia.Current.TakePhotoAsync(new Plugin.Media.Abstractions.StoreCameraMediaOptions
+            // Kept in the page's file, as a picked photo is, so Select Picture uploads it.
+            file = await Plugin.Media.CrossMedia.Current.TakePhotoAsync(new Plugin.Media.Abstractions.StoreCameraMediaOptions
             {
                 SaveToAlbum = true,
                 Name = "test.jpg"
@@ -81,10 +82,13 @@ namespace torreTo.Droid
 
             if (file == null)
                 return;
+            fotoName = file.Path.Split('\\').LastOrDefault().Split('/').LastOrDefault();
+            fotoTipo = fotoName.Split('.').LastOrDefault();
             Image1.Source = ImageSource.FromStream(() =>
             {
                 return file.GetStream();
             });
+            stkOk.IsVisible = true;
 
         }
 
@@ -147,13 +151,15 @@ namespace torreTo.Droid
             UploadPictureButton.IsVisible = false;
             stkOk.IsVisible = false;
 
-            var httpClient = new HttpClient();
+            using var httpClient = new HttpClient();
 
-            var content = new MultipartFormDataContent();
+            using var content = new MultipartFormDataContent();
 
             try
             {
-                Byte[] b1 = ReadFully(file.GetStream());
+                Byte[] b1;
+                using (var stream = file.GetStream())
+                    b1 = ReadFully(stream);
 
                 // Parameters are appended directly, so Constants.API_RegistraFoto must already end
                 // in a query start such as "?".

@@ -10,11 +10,15 @@ namespace torreTo.Tests
     public class AjustesTests
     {
         [Fact]
-        public void ChangePasswordAlertsOnAMismatchAndAMatchChangesItOnTheServer()
+        public void ChangePasswordAlertsOnEmptyFieldsAndAMismatchAndAMatchChangesItOnTheServer()
         {
             using (var telefono = new Telefono())
             {
-                string distintas = Telefono.Ultimo(telefono.Entrar("ana", "ana2026", "tap btnSettings", "tap btnPassword",
+                string vacias = Telefono.Ultimo(telefono.Entrar("ana", "ana2026", "tap btnSettings", "tap btnPassword", "tap btnPasswordChange"));
+                Assert.Contains("[alert]  Warning !!: Please type the new password  [OK]", vacias);
+                Assert.Equal("ana2026", telefono.Estado.Usuario("ana").password);
+
+                string distintas = Telefono.Ultimo(telefono.Ejecutar("tap btnPassword",
                     "type pass1 nueva1", "type pass2 nueva2", "tap btnPasswordChange"));
                 Assert.Contains("[alert]  Warning !!: Passwords do not match, Please try again  [OK]", distintas);
                 Assert.Equal("ana2026", telefono.Estado.Usuario("ana").password);
@@ -22,6 +26,7 @@ namespace torreTo.Tests
                 string iguales = Telefono.Ultimo(telefono.Ejecutar("tap btnPassword", "type pass1 nueva1", "type pass2 nueva1", "tap btnPasswordChange"));
                 Assert.Contains("[alert] Password Changed !!: Next time you login use the new password  [OK]", iguales);
                 Assert.Equal("nueva1", telefono.Estado.Usuario("ana").password);
+                Assert.DoesNotContain(telefono.Direcciones, d => d.Contains("nueva1"));
 
                 string vieja = Telefono.Ultimo(telefono.Ejecutar("tap btnExit", "tap btnExit", "type PasswordEntry ana2026", "tap btnLogin"));
                 Assert.Contains("Error Wrong User or Password!", vieja);

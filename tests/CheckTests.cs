@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using torreTo.Droid;
 using torreTo.Server;
@@ -11,7 +12,7 @@ namespace torreTo.Tests
         // Leaves Check for Hours and comes back, so that Check reads the stored punches again.
         static readonly string[] Volver = { "tap btnCheckHours", "tap btnCancel" };
 
-        static string Fecha(int dias) => DateTime.Today.AddDays(dias).ToString("dd/MM/yyyy");
+        static string Fecha(int dias) => DateTime.Today.AddDays(dias).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
 
         [Fact]
         public void CheckInThenMemoAndCheckOut()
@@ -70,6 +71,21 @@ namespace torreTo.Tests
         [Fact]
         public void NightShiftCheckOutClosesYesterdaysCheckInAndOffersCheckInAgain()
         {
+            // A phone in German writes dates with dots, not slashes.
+            CultureInfo cultura = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                NightShiftCheckOut();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = cultura;
+            }
+        }
+
+        static void NightShiftCheckOut()
+        {
             using (var telefono = new Telefono())
             {
                 Environment.SetEnvironmentVariable("GEO_FIX", "40.5,-3.25");
@@ -87,6 +103,21 @@ namespace torreTo.Tests
 
                 string despues = Telefono.Ultimo(telefono.Ejecutar(Volver));
                 Assert.Contains("label UserAddress: 12 Elm St\nbutton btnCheckIn: Check-In\nbutton btnPto: PTO\nbutton btnExit", despues);
+            }
+        }
+
+        [Fact]
+        public void WithNoPhotoStoredNorListedByTheServerCheckAndSettingsStillShowTheProfile()
+        {
+            using (var telefono = new Telefono())
+            {
+                telefono.Estado.Usuario("luis").foto = "";
+                telefono.Lanzar("type UserIDEntry luis", "type PasswordEntry luis2026", "tap btnLogin");
+                telefono.Estado.usuarios.Remove(telefono.Estado.Usuario("luis"));
+
+                string check = Telefono.Ultimo(telefono.Ejecutar("tap btnAgree"));
+                Assert.Contains($"image foto: {torreTo.Droid.JSON.Constants.API_FotoPerfil}\nlabel UserName: Luis  Garcia\n", check);
+                Assert.Contains("label UserName: Luis  Garcia\n", Telefono.Ultimo(telefono.Ejecutar("tap btnSettings")));
             }
         }
 
@@ -112,7 +143,7 @@ namespace torreTo.Tests
             {
                 Environment.SetEnvironmentVariable("GEO_FIX", "40.5,-3.25");
                 string pto = Telefono.Ultimo(telefono.Entrar("ana", "ana2026", "tap btnPto"));
-                Assert.Contains("label PTOnombre: Ana  Lopez\nlabel PTOConfirm: PTO Confirm\nbutton btnPto: Confirm\n", pto);
+                Assert.Contains("label PTOnombre: Ana  Lopez\nbutton btnPto: Confirm\n", pto);
 
                 string confirmado = Telefono.Ultimo(telefono.Ejecutar("tap btnPto"));
                 Movimiento punch = telefono.Estado.movimientos.Last();

@@ -14,6 +14,8 @@ namespace torreTo.Tests
                 string salida = telefono.Lanzar("type UserIDEntry ana", "type PasswordEntry ana2026", "tap btnLogin");
 
                 Assert.StartsWith("> tap btnLogin\n== Disclaimer: Time Beagle ==\nlabel empresa: Acme Cleaning\n", Telefono.Ultimo(salida));
+                Assert.Contains(telefono.Direcciones, d => d.Contains("bd_userA.php"));
+                Assert.DoesNotContain(telefono.Direcciones, d => d.Contains("ana2026"));
                 var usuario = App.Database.GetUsuario().Result.Single();
                 Assert.Equal(new[] { "ana", "Ana", "Lopez", "12 Elm St", "Acme Cleaning", "1", "ana.jpg" },
                     new[] { usuario.user_id, usuario.nombre, usuario.lastname, usuario.direccion, usuario.empresa, usuario.rol, usuario.foto });

@@ -19,6 +19,7 @@ namespace torreTo.Tests
                     Environment.SetEnvironmentVariable("GEO_FIX", "40.5,-3.25");
                     telefono.Entrar("ana", "ana2026", "tap btnCheckIn");
                     Assert.Empty(telefono.Estado.posiciones);
+                    Assert.Empty(App.Database.GetTrackPorFecha().Result);
 
                     Constants.milisegundosSegundoPlano = 200;
                     telefono.Lanzar();

@@ -2,6 +2,7 @@
 // database dropped), driven through MainActivity and the text screen's commands, against a fresh
 // back end started in-process on a free loopback port.
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -31,6 +32,11 @@ namespace torreTo.Tests
             typeof(App).GetField("database", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 
             Servidor = torreTo.Server.Servidor.Crear(new[] { "--urls", "http://127.0.0.1:0", "--fotos", Path.Combine(Carpeta, "fotos") });
+            Servidor.Use((contexto, siguiente) =>
+            {
+                Direcciones.Enqueue(contexto.Request.Path + contexto.Request.QueryString);
+                return siguiente();
+            });
             Servidor.StartAsync().Wait();
             string url = Servidor.Urls.First() + "/";
             Constants.Api_Host = url;
@@ -41,6 +47,9 @@ namespace torreTo.Tests
         public string Carpeta { get; }
 
         public WebApplication Servidor { get; }
+
+        /// <summary>The address of each request the back end got, as a server's log keeps it.</summary>
+        public ConcurrentQueue<string> Direcciones { get; } = new ConcurrentQueue<string>();
 
         /// <summary>The back end's state.</summary>
         public Estado Estado => Servidor.Services.GetRequiredService<Estado>();

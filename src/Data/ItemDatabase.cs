@@ -84,6 +84,8 @@ namespace torreTo.Droid.Data
             String sFecha = GetFechaActual();
             string regis = "SELECT MAX(user_id) as user_id, user_name, fecha, hora, latitud, longitud FROM [tblTrack]";
             regis = regis + " WHERE fecha = ?";
+            // Grouped by the one date asked for, so a day with no track gives no row at all.
+            regis = regis + " GROUP BY fecha";
             return database.QueryAsync<tblTrack>(regis, sFecha);
         }
 
@@ -236,7 +238,9 @@ namespace torreTo.Droid.Data
 
                 DateTime antier = DateTime.Today;
                 antier = antier.AddDays(-1);
-                hoy = antier.ToString("dd/MM/yyyy");
+                // "/" as written, as GetFechaActual and the stored punches have it, whatever the
+                // phone's date separator.
+                hoy = antier.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
                 string regis = "SELECT user_id, fecha, bandera FROM [tblMovimiento]";
                 regis = regis + " WHERE user_id = ?";

@@ -30,9 +30,10 @@ namespace torreTo.Droid.JSON
             try
             {
                 string endpoint;
-                endpoint = "user_name=" + Uri.EscapeDataString(user_name ?? "") + "&user_password=" + Uri.EscapeDataString(user_password ?? "");
+                endpoint = "user_name=" + Uri.EscapeDataString(user_name ?? "");
                 var uri = new Uri(string.Format(Constants.Api_Host + Constants.API_Login + endpoint, string.Empty));
-                var content = new StringContent("application/json");
+                // The password goes in the request body, never in the address that logs record.
+                var content = new FormUrlEncodedContent(new Dictionary<string, string> { { "user_password", user_password ?? "" } });
                 HttpResponseMessage response = null;
                 response = await client.PostAsync(uri, content);
 
@@ -55,9 +56,9 @@ namespace torreTo.Droid.JSON
             try
             {
                 string endpoint;
-                endpoint = "user_name=" + Uri.EscapeDataString(user_name ?? "") + "&user_password=" + Uri.EscapeDataString(user_password ?? "");
+                endpoint = "user_name=" + Uri.EscapeDataString(user_name ?? "");
                 var uri = new Uri(string.Format(Constants.Api_Host + Constants.API_ActualizaPss + endpoint, string.Empty));
-                var content = new StringContent("application/json");
+                var content = new FormUrlEncodedContent(new Dictionary<string, string> { { "user_password", user_password ?? "" } });
                 HttpResponseMessage response = null;
                 response = await client.PostAsync(uri, content);
 

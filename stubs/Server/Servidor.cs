@@ -1,6 +1,6 @@
 // Replacement of the app's PHP back end (src/JSON/Constants.cs names its endpoints): an ASP.NET Core
-// minimal API under /torreTo/, its parameters in the query string as JSONManager sends them. Every
-// JSON field is a string: no time is "0" and no memo "".
+// minimal API under /torreTo/, its parameters in the query string or the form body as JSONManager
+// sends them. Every JSON field is a string: no time is "0" and no memo "".
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -44,11 +44,13 @@ namespace torreTo.Server
 
             var app = builder.Build();
             var api = app.MapGroup("/torreTo");
+            // A parameter is read from the query string, else from a form body (the passwords).
             void Mapear(string ruta, Func<Func<string, string>, object> respuesta) =>
-                api.MapMethods("/" + ruta, new[] { "GET", "POST" }, (HttpRequest req) =>
+                api.MapMethods("/" + ruta, new[] { "GET", "POST" }, async (HttpRequest req) =>
                 {
+                    var cuerpo = req.HasFormContentType ? await req.ReadFormAsync() : null;
                     lock (estado)
-                        return respuesta(clave => req.Query[clave].ToString());
+                        return respuesta(clave => req.Query.ContainsKey(clave) || cuerpo == null ? req.Query[clave].ToString() : cuerpo[clave].ToString());
                 });
 
             Mapear("bd_userA.php", q =>
