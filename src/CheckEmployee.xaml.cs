@@ -18,7 +18,8 @@ namespace torreTo.Droid
 
         /// <summary>
         /// Holds building keys in the same order as the picker's items, so a picker index maps
-        /// straight to its key. It has room for at most 30 buildings; a 31st would throw on store.
+        /// straight to its key. It is made anew with room for every building each time the page
+        /// appears.
         /// </summary>
         public string[] edificioCve = new string[30];
 
@@ -38,11 +39,12 @@ namespace torreTo.Droid
 
             _edificio = await App.JsonManager.API_Edificio(empresa);
 
+            // The picker is emptied first, so returning to this page lists each building once.
+            edificio.Items.Clear();
+            edificioCve = new string[_edificio.Count];
             if (_edificio.Count > 0)
             {
                 int id = 0;
-                // Items are appended every time the page appears, so returning to this page adds
-                // the buildings to the picker again.
                 foreach (var ed in _edificio)
                 {
                     // Address and key are added together at the same index, and the key array must

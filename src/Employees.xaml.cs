@@ -20,8 +20,8 @@ namespace torreTo.Droid
         public string[] edificioCve = new string[160];
 
         /// <summary>
-        /// Items are added every time the page appears, with no clearing first, so the picker and
-        /// id array are both filled from index 0 each time.
+        /// The picker is emptied each time the page appears, then the picker and id array are both
+        /// filled from index 0.
         /// </summary>
         protected override async void OnAppearing()
         {
@@ -30,7 +30,7 @@ namespace torreTo.Droid
             empresaValor.Text = empresa;
             List<JsonModelResponse_EmpleadosIni> Empleados = null;
             Empleados = await App.JsonManager.API_EmpleadosIni(empresa);
-            
+            empleado.Items.Clear();
             if (Empleados.Count > 0)
             {
                 int i = 0;

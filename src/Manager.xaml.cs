@@ -50,14 +50,15 @@ namespace torreTo.Droid
 
 
                 // With no photo saved locally, the file name comes from the first API record for
-                // this user; an empty list would throw here.
+                // this user; an empty list leaves it empty.
                 if (String.IsNullOrEmpty(foto))
                 {
                     List<JsonModelResponse_EmpleadosDatos> jsonEmpledatos = null;
 
                     jsonEmpledatos = await App.JsonManager.API_EmpleadosDatos(userId);
 
-                    foto = jsonEmpledatos[0].foto;
+                    if (jsonEmpledatos.Count > 0)
+                        foto = jsonEmpledatos[0].foto;
                 }
 
                 _user_id = userId;

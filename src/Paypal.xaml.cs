@@ -28,7 +28,9 @@ namespace torreTo.Droid
 
             List<tblUser> varSel = await App.Database.GetUsuario();
 
-            // Assumes at least one stored user; an empty list throws here.
+            // With no stored user there is no account to pay, and the page is left as it is.
+            if (varSel.Count == 0)
+                return;
             string id = varSel[0].user_id;
 
             List<JsonModelResponse_Empleador> eL = null;

@@ -52,14 +52,15 @@ namespace torreTo.Droid
                 string fotoNombre = users[0].foto;
 
                 // A user row without a stored photo name falls back to the API, which takes the
-                // first record it returns.
+                // first record it returns, if any.
                 if (String.IsNullOrEmpty(fotoNombre))
                 {
                     List<Models.JsonModelResponse_EmpleadosDatos> JsonDatosEmpleado = null;
 
                     JsonDatosEmpleado = await App.JsonManager.API_EmpleadosDatos(userId);
 
-                    fotoNombre = (JsonDatosEmpleado[0].foto);
+                    if (JsonDatosEmpleado.Count > 0)
+                        fotoNombre = (JsonDatosEmpleado[0].foto);
 
 
                 }
@@ -141,10 +142,13 @@ namespace torreTo.Droid
         {
             try
             {
-                // Two empty entries also count as a match, and so does one left untouched against
-                // one cleared, since null and empty are compared as they are. The password is sent
-                // as typed, with no length or content check here.
-                if (pass1.Text == pass2.Text)
+                // An empty new password is never sent; otherwise it is sent as typed, with no length
+                // or content check here.
+                if (String.IsNullOrEmpty(pass1.Text))
+                {
+                    await DisplayAlert(" Warning !!", "Please type the new password ", "OK");
+                }
+                else if (pass1.Text == pass2.Text)
                 {
                     //llamamos al manager del api
                     List<Models.JsonModelResponse_Login> JsonDataLogin = null;
@@ -155,7 +159,7 @@ namespace torreTo.Droid
                 {
                     await DisplayAlert(" Warning !!", "Passwords do not match, Please try again ", "OK");
                 }
-                // Runs after both branches, so a mismatch also hides the panel and clears the
+                // Runs after every branch, so a mismatch also hides the panel and clears the
                 // fields, and the user must reopen it to try again.
                 stkpassword.IsVisible = false;
                 pass1.Text = String.Empty;

@@ -89,7 +89,8 @@ namespace torreTo.Droid
                 return;
             }
 
-            var file = await CrossMedia.Current.TakePhotoAsync(new StoreCameraMediaOptions
+            // Kept in the page's file, as a picked photo is, so Select Picture uploads it.
+            file = await CrossMedia.Current.TakePhotoAsync(new StoreCameraMediaOptions
             {
                 SaveToAlbum = true,
                 Name = "test.jpg"
@@ -97,6 +98,8 @@ namespace torreTo.Droid
 
             if (file == null)
                 return;
+            fotoName = file.Path.Split('\\').LastOrDefault().Split('/').LastOrDefault();
+            fotoTipo = fotoName.Split('.').LastOrDefault();
 
             Image1.Source = ImageSource.FromStream(() =>
             {
@@ -104,6 +107,7 @@ namespace torreTo.Droid
                 return file.GetStream();
 
             });
+            stkOk.IsVisible = true;
         }
 
         async void UploadPictureButton_Clicked(object sender, EventArgs e)
@@ -170,14 +174,16 @@ namespace torreTo.Droid
             UploadPictureButton.IsVisible = false;
             stkOk.IsVisible = false;
 
-            HttpClient httpClient = new HttpClient();
-            var form = new MultipartFormDataContent();
+            using HttpClient httpClient = new HttpClient();
+            using var form = new MultipartFormDataContent();
 
             try
             {
 
                 MemoryStream ms = new MemoryStream();
-                var imagen = ReadFully(file.GetStream());
+                byte[] imagen;
+                using (var stream = file.GetStream())
+                    imagen = ReadFully(stream);
 
                 // Values go in unescaped, so a character such as & or space in them changes the
                 // query.

@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using torreTo.Droid;
 using torreTo.Droid.JSON;
+using torreTo.Server;
 using Xunit;
 
 namespace torreTo.Tests
@@ -24,6 +25,21 @@ namespace torreTo.Tests
                 Assert.Contains("label numEmployeesValor: 2\n", manager);
                 Assert.Contains("label balanceValor: 350.00\n", manager);
                 Assert.Contains("label dueDateValor: 2027-01-15\n", manager);
+            }
+        }
+
+        [Fact]
+        public void WithNoPhotoStoredNorListedByTheServerManagerAndSettingsMgrStillShowTheEmployer()
+        {
+            using (var telefono = new Telefono())
+            {
+                telefono.Estado.Usuario("marta").foto = "";
+                telefono.Lanzar("type UserIDEntry marta", "type PasswordEntry jefa2026", "tap btnLogin");
+                telefono.Estado.usuarios.Remove(telefono.Estado.Usuario("marta"));
+
+                string manager = Telefono.Ultimo(telefono.Ejecutar("tap btnAgree"));
+                Assert.Contains($"image foto: {Constants.API_FotoPerfil}\nlabel nombre: Marta Ruiz\n", manager);
+                Assert.Contains("label UserName: Marta  Ruiz\n", Telefono.Ultimo(telefono.Ejecutar("tap btnSettings")));
             }
         }
 
@@ -57,6 +73,13 @@ namespace torreTo.Tests
                 string hora = respuesta.Substring(respuesta.Length - 5);
                 Assert.Contains($"  header:  | User | Chk Time | Location\n  row: Ana | Lopez | {hora} | 40.5,-3.25\nbutton btnExit", Telefono.Ultimo(telefono.Ejecutar("pick edificio 0")));
                 Assert.Contains("  header:  | User | Chk Time | Location\nbutton btnExit", Telefono.Ultimo(telefono.Ejecutar("pick edificio 1")));
+
+                for (int n = 3; n <= 31; n++)
+                    telefono.Estado.edificios.Add(new Edificio { edificio = "e" + n, direccion = n + " Bay St" });
+                telefono.Estado.Usuario("ana").edificio = "e31";
+                string treintaYUno = Telefono.Ultimo(telefono.Ejecutar("tap btnExit", "tap btnCheckHours", "pick edificio 30"));
+                Assert.Contains("| 30: 31 Bay St | selected: 31 Bay St\n", treintaYUno);
+                Assert.Contains($"  row: Ana | Lopez | {hora} | 40.5,-3.25\n", treintaYUno);
             }
         }
 
@@ -81,7 +104,11 @@ namespace torreTo.Tests
         {
             using (var telefono = new Telefono())
             {
-                string cambio = Telefono.Ultimo(telefono.Entrar("marta", "jefa2026", "tap btnSettings", "tap btnPassword",
+                string vacias = Telefono.Ultimo(telefono.Entrar("marta", "jefa2026", "tap btnSettings", "tap btnPassword", "tap btnPasswordChange"));
+                Assert.Contains("[alert]  Warning !!: Please type the new password  [OK]\n== SettingsMgr", vacias);
+                Assert.Equal("jefa2026", telefono.Estado.Usuario("marta").password);
+
+                string cambio = Telefono.Ultimo(telefono.Ejecutar("tap btnPassword",
                     "type pass1 otra2027", "type pass2 otra2027", "tap btnPasswordChange"));
                 Assert.Contains("[alert] Password Changed !!: Next time you login use the new password  [OK]\n== SettingsMgr", cambio);
                 Assert.Equal("otra2027", telefono.Estado.Usuario("marta").password);
