@@ -29,9 +29,9 @@ namespace torreTo.Droid
         string[] hora2TIN = new string[16];
         string[] hora2TOUT = new string[16];
         string[] memo2T = new string[16];
-        string[] OT1 = new string[16];
+        string[] OT = new string[16];
 
-        public int indice1 = 15;
+        public int indiceActual = 15;
         public int indiceUltimo = 15;
 
         public Hours()
@@ -41,20 +41,19 @@ namespace torreTo.Droid
 
         protected async override void OnAppearing()
         {
-            List<torreTo.Droid.Data.tblUser> _usuario2 = await App.Database.GetUsuario();
+            List<torreTo.Droid.Data.tblUser> _usuario = await App.Database.GetUsuario();
 
-            if (_usuario2.Count >= 1)
+            if (_usuario.Count >= 1)
             {
-                string _UserId = _usuario2[0].user_id;
-                string _UserName = _usuario2[0].nombre + " " + _usuario2[0].lastname;
-                string _Empresa = _usuario2[0].empresa;
+                string _UserId = _usuario[0].user_id;
+                string _UserName = _usuario[0].nombre + " " + _usuario[0].lastname;
+                string _Empresa = _usuario[0].empresa;
                 empresa1.Text = _Empresa;
                 usuario.Text = _UserName;
 
-                List<JsonModelResponse_Horas> _usuarios = new List<JsonModelResponse_Horas>();
-                _usuarios = await App.JsonManager.API_Horas(_UserId);
+                List<JsonModelResponse_Horas> _horas = await App.JsonManager.API_Horas(_UserId);
                 int i = 0;
-                foreach (var item in _usuarios)
+                foreach (var item in _horas)
                 {
                     fecha[i] = item.fecha.ToString();
                     hora[i] = item.hora.ToString();
@@ -63,17 +62,17 @@ namespace torreTo.Droid
                     hora2TIN[i] = item.hora2TIN.ToString();
                     hora2TOUT[i] = item.hora2TOUT.ToString();
                     memo2T[i] = item.memo2T.ToString();
-                    OT1[i] = item.OT.ToString();
+                    OT[i] = item.OT.ToString();
 
                     i = i + 1;
                 }
 
                 // Starts on the last day received. With an empty response the index is held at 0,
                 // where fecha is null.
-                indice1 = i - 1;
-                if (indice1 < 0)
-                    indice1 = 0;
-                indiceUltimo = indice1;
+                indiceActual = i - 1;
+                if (indiceActual < 0)
+                    indiceActual = 0;
+                indiceUltimo = indiceActual;
 
                 Muestra();
             }
@@ -97,10 +96,10 @@ namespace torreTo.Droid
 
         private void Menos_Clicked(object sender, EventArgs e)
         {
-           if (indice1 <= 0)
-               indice1 = 0;
+           if (indiceActual <= 0)
+               indiceActual = 0;
             else
-                indice1--;
+                indiceActual--;
 
             Muestra();
         }
@@ -108,10 +107,10 @@ namespace torreTo.Droid
         private void Mas_Clicked(object sender, EventArgs e)
         {
             // The upper bound is the last day loaded, so Next Day never steps onto an empty entry.
-            if (indice1 >= indiceUltimo)
-                indice1 = indiceUltimo;
+            if (indiceActual >= indiceUltimo)
+                indiceActual = indiceUltimo;
             else
-                indice1++;
+                indiceActual++;
 
             Muestra();
         }
@@ -128,24 +127,24 @@ namespace torreTo.Droid
 
             // A bare "0" from the data is rewritten in the array itself, so it stays "00:00" when
             // the user comes back to this day.
-            if (this.hora[indice1] == "0") this.hora[indice1] = "00:00";
-            if (this.horaSalida[indice1] == "0") this.horaSalida[indice1] = "00:00";
-            if (this.hora2TIN[indice1] == "0") this.hora2TIN[indice1] = "00:00";
-            if (this.hora2TOUT[indice1] == "0") this.hora2TOUT[indice1] = "00:00";
-            if (this.OT1[indice1] == "0") this.OT1[indice1] = "00:00";
+            if (this.hora[indiceActual] == "0") this.hora[indiceActual] = "00:00";
+            if (this.horaSalida[indiceActual] == "0") this.horaSalida[indiceActual] = "00:00";
+            if (this.hora2TIN[indiceActual] == "0") this.hora2TIN[indiceActual] = "00:00";
+            if (this.hora2TOUT[indiceActual] == "0") this.hora2TOUT[indiceActual] = "00:00";
+            if (this.OT[indiceActual] == "0") this.OT[indiceActual] = "00:00";
             
 
 
 
-            start1.Text = this.hora[indice1];
-            end1.Text = this.horaSalida[indice1];
-            start2.Text = this.hora2TIN[indice1];
-            end2.Text = this.hora2TOUT[indice1];
-            ot.Text = this.OT1[indice1];
+            start1.Text = this.hora[indiceActual];
+            end1.Text = this.horaSalida[indiceActual];
+            start2.Text = this.hora2TIN[indiceActual];
+            end2.Text = this.hora2TOUT[indiceActual];
+            ot.Text = this.OT[indiceActual];
 
             string min1 = "";
             // Parsed with the current culture; only the display uses en-US.
-            DateTime tempDate = Convert.ToDateTime(this.fecha[indice1]);
+            DateTime tempDate = Convert.ToDateTime(this.fecha[indiceActual]);
 
             Fecha.Text = tempDate.ToString("ddd d MMM", 
                                    CultureInfo.CreateSpecificCulture("en-US"));
@@ -158,14 +157,14 @@ namespace torreTo.Droid
                 return;
             }
 
-            DateTime tempHora1 = Convert.ToDateTime(this.hora[indice1]);
-            DateTime tempHora2 = Convert.ToDateTime(this.horaSalida[indice1]);
-            DateTime tempHora3 = Convert.ToDateTime(this.OT1[indice1]);
+            DateTime tempHoraIn = Convert.ToDateTime(this.hora[indiceActual]);
+            DateTime tempHoraOut = Convert.ToDateTime(this.horaSalida[indiceActual]);
+            DateTime tempHoraOT = Convert.ToDateTime(this.OT[indiceActual]);
 
             // Counts the minutes from the start minute to the end minute, then the whole hours
             // between. For example, 08:15 to 10:40 gives 40-15 = 25, plus 2*60 = 145 minutes.
-            total = tempHora2.Minute - tempHora1.Minute;
-            total = total + ((tempHora2.Hour - tempHora1.Hour) * 60);
+            total = tempHoraOut.Minute - tempHoraIn.Minute;
+            total = total + ((tempHoraOut.Hour - tempHoraIn.Hour) * 60);
 
             // Start and end in the same hour need nothing more.
             // For example, 08:10 to 08:50 gives 50-10 = 40.
@@ -175,8 +174,8 @@ namespace torreTo.Droid
             {
                 end1.Text = "NS";
 
-                min = tempHora3.Minute;
-                hora = tempHora3.Hour;
+                min = tempHoraOT.Minute;
+                hora = tempHoraOT.Hour;
 
                 // With an overtime of 02:30 this adds 30+120 = 150 minutes.
                 total = total + min + (hora * 60);
@@ -190,8 +189,8 @@ namespace torreTo.Droid
             }
             else
             {
-                var tempHora2In = Convert.ToDateTime(this.hora2TIN[indice1]);
-                var tempHora2Out = Convert.ToDateTime(this.hora2TOUT[indice1]);
+                var tempHora2In = Convert.ToDateTime(this.hora2TIN[indiceActual]);
+                var tempHora2Out = Convert.ToDateTime(this.hora2TOUT[indiceActual]);
 
                 total2 = tempHora2Out.Minute - tempHora2In.Minute;
                 total2 = total2 + ((tempHora2Out.Hour - tempHora2In.Hour) * 60);
@@ -203,8 +202,8 @@ namespace torreTo.Droid
 
                     // This reuses the same overtime value as the first shift. If both shifts end
                     // at 23:59, it is added to each of them.
-                    min = tempHora3.Minute;
-                    hora = tempHora3.Hour;
+                    min = tempHoraOT.Minute;
+                    hora = tempHoraOT.Hour;
 
                     total2 = total2 + min + (hora * 60);
                 }
