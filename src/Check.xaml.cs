@@ -94,7 +94,7 @@ namespace torreTo.Droid
         private async Task ValidaRegistro()
         {
             //COnsulta para validar sie existe registro en el dia
-            var varSel = await App.Database.GetMovimientoPorFechaDisclaimerUsuario(_user_id);
+            var varSel = await App.Database.GetMovimientoPorFechaUsuario(_user_id);
             // varFecha and horaAct are computed but do not affect which buttons are shown.
             string varFecha = DateTime.Now.ToString("dd/MM/yyyy"); ;
 
@@ -105,7 +105,7 @@ namespace torreTo.Droid
             // A second punch set from a separate query; it only matters when varSel is empty,
             // where its last flag decides whether a shift left open ("1" or "8") gets the
             // night-shift checkout button.
-            var varSelOC = await App.Database.GetMovimientoPorFechaADisclaimerUsuario(_user_id);
+            var varSelOC = await App.Database.GetMovimientoPorFechaAyerUsuario(_user_id);
 
 
             // No punches from either query: only check-in and PTO are offered.

@@ -37,7 +37,7 @@ namespace torreTo.Tests
                 punch = telefono.Estado.movimientos.Last();
                 Assert.Equal(("2", "Floors done"), (punch.mov, punch.memo));
                 Assert.Contains("label Respuesta: Check-Out registered at", salida);
-                Assert.Equal(new[] { "1", "2" }, App.Database.GetMovimientoPorFechaDisclaimerUsuario("ana").Result.Select(m => m.bandera));
+                Assert.Equal(new[] { "1", "2" }, App.Database.GetMovimientoPorFechaUsuario("ana").Result.Select(m => m.bandera));
                 Assert.Single(App.Database.GetCheckOutPorFecha().Result);
             }
         }
@@ -98,8 +98,8 @@ namespace torreTo.Tests
                 string salida = Telefono.Ultimo(telefono.Ejecutar("tap btnCheckOT"));
                 Assert.Contains("label Respuesta: Night Shift Check-Out registered at", salida);
                 Assert.Equal("5", telefono.Estado.movimientos.Last().mov);
-                Assert.Equal(new[] { "1", "5" }, App.Database.GetMovimientoPorFechaADisclaimerUsuario("ana").Result.Select(m => m.bandera));
-                Assert.Empty(App.Database.GetMovimientoPorFechaDisclaimerUsuario("ana").Result);
+                Assert.Equal(new[] { "1", "5" }, App.Database.GetMovimientoPorFechaAyerUsuario("ana").Result.Select(m => m.bandera));
+                Assert.Empty(App.Database.GetMovimientoPorFechaUsuario("ana").Result);
 
                 string despues = Telefono.Ultimo(telefono.Ejecutar(Volver));
                 Assert.Contains("label UserAddress: 12 Elm St\nbutton btnCheckIn: Check-In\nbutton btnPto: PTO\nbutton btnExit", despues);
@@ -132,7 +132,7 @@ namespace torreTo.Tests
                 Assert.Contains("[alert] GPS Signal Not Found:  Please Turn ON Location Services  to Check-In / Check Out", salida);
                 Assert.Contains("button btnCheckIn: Check-In", salida);
                 Assert.Equal(antes, telefono.Estado.movimientos.Count);
-                Assert.Empty(App.Database.GetMovimientoPorFechaDisclaimerUsuario("ana").Result);
+                Assert.Empty(App.Database.GetMovimientoPorFechaUsuario("ana").Result);
             }
         }
 

@@ -95,8 +95,7 @@ namespace torreTo.Droid.Data
             {
                 string regis = "INSERT INTO [tblTrack] (user_id, user_name, fecha, hora, latitud, longitud) VALUES " +
                     "(?, ?, ?, ?, ?, ?)";
-                Task<List<tblTrack>> recibido = database.QueryAsync<tblTrack>(regis, user_id, user_name, fecha, hora, latitud, longitud);
-                return recibido;
+                return database.QueryAsync<tblTrack>(regis, user_id, user_name, fecha, hora, latitud, longitud);
             }
             catch (Exception)
             {
@@ -115,8 +114,7 @@ namespace torreTo.Droid.Data
             {
                 string regis = "INSERT INTO [tblUserDisclaimer] (user_id) VALUES " +
                     "(?)";
-                Task<List<tblUserDisclaimer>> recibido = database.QueryAsync<tblUserDisclaimer>(regis, user_id);
-                return recibido;
+                return database.QueryAsync<tblUserDisclaimer>(regis, user_id);
             }
             catch (Exception)
             {
@@ -137,8 +135,7 @@ namespace torreTo.Droid.Data
             {
                 string regis = "INSERT INTO [tblUser] (user_id, nombre, lastname, direccion, empresa, rol, foto) VALUES " +
                                 "(?, ?, ?, ?, ?, ?, ?)";
-                Task<List<tblUser>> recibido = database.QueryAsync<tblUser>(regis, user_id, nombre, lastname, direccion, empresa, rol, foto);
-                return recibido;
+                return database.QueryAsync<tblUser>(regis, user_id, nombre, lastname, direccion, empresa, rol, foto);
             }
             catch (Exception)
             {
@@ -150,8 +147,7 @@ namespace torreTo.Droid.Data
         {
             string regis = "DELETE FROM [tblUser]";
 
-            Task<List<tblUser>> recibido = database.QueryAsync<tblUser>(regis);
-            return recibido;
+            return database.QueryAsync<tblUser>(regis);
 
         }
 
@@ -163,8 +159,7 @@ namespace torreTo.Droid.Data
                                 " SET nombre = ? , lastname = ? , direccion = ? , empresa = ? , rol = ? , foto = ?" +
                                 " WHERE user_id = ?";
 
-                Task<List<tblUser>> recibido = database.QueryAsync<tblUser>(regis, nombre, lastname, direccion, empresa, rol, foto, user_id);
-                return recibido;
+                return database.QueryAsync<tblUser>(regis, nombre, lastname, direccion, empresa, rol, foto, user_id);
             }
             catch (Exception)
             {
@@ -176,8 +171,7 @@ namespace torreTo.Droid.Data
         {
             String regis = "DELETE FROM [tblMovimiento]";
 
-            Task<List<tblMovimiento>> recibido = database.QueryAsync<tblMovimiento>(regis);
-            return recibido;
+            return database.QueryAsync<tblMovimiento>(regis);
 
         }
 
@@ -188,8 +182,7 @@ namespace torreTo.Droid.Data
                 string regis = "INSERT INTO [tblMovimiento] (user_id, fecha, hora, bandera, altitud, latitud, activo) VALUES " +
                                 "(?, ?, ?, ?, ?, ?, " +
                                 "1)";
-                Task<List<tblMovimiento>> recibido = database.QueryAsync<tblMovimiento>(regis, user_id, fecha, hora, bandera, altitud, latitud);
-                return recibido;
+                return database.QueryAsync<tblMovimiento>(regis, user_id, fecha, hora, bandera, altitud, latitud);
             }
             catch (Exception)
             {
@@ -204,8 +197,7 @@ namespace torreTo.Droid.Data
                 String sFecha = GetFechaActual();
                 string regis = "INSERT INTO [tblUserChechOut] (user_id, fecha) VALUES " +
                                "(?, ?)";
-                Task<List<tblUserChechOut>> recibido = database.QueryAsync<tblUserChechOut>(regis, user_id, sFecha);
-                return recibido;
+                return database.QueryAsync<tblUserChechOut>(regis, user_id, sFecha);
             }
             catch (Exception)
             {
@@ -230,22 +222,19 @@ namespace torreTo.Droid.Data
             }
         }
 
-        public Task<List<tblMovimiento>> GetMovimientoPorFechaADisclaimerUsuario(string user_id)
+        public Task<List<tblMovimiento>> GetMovimientoPorFechaAyerUsuario(string user_id)
         {
             try
             {
-                string hoy = "";
-
-                DateTime antier = DateTime.Today;
-                antier = antier.AddDays(-1);
+                DateTime ayer = DateTime.Today.AddDays(-1);
                 // "/" as written, as GetFechaActual and the stored punches have it, whatever the
                 // phone's date separator.
-                hoy = antier.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+                string fechaAyer = ayer.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
                 string regis = "SELECT user_id, fecha, bandera FROM [tblMovimiento]";
                 regis = regis + " WHERE user_id = ?";
                 regis = regis + " AND fecha = ?";
-                return database.QueryAsync<tblMovimiento>(regis, user_id, hoy);
+                return database.QueryAsync<tblMovimiento>(regis, user_id, fechaAyer);
             }
             catch (Exception)
             {
@@ -254,7 +243,7 @@ namespace torreTo.Droid.Data
         }
 
 
-        public Task<List<tblMovimiento>> GetMovimientoPorFechaDisclaimerUsuario(string user_id)
+        public Task<List<tblMovimiento>> GetMovimientoPorFechaUsuario(string user_id)
         {
             try
             {
