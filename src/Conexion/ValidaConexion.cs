@@ -19,9 +19,7 @@ namespace torreTo.Droid.Conexion
         {
             try
             {
-                var connected = true;
-                connected = CrossConnectivity.Current.IsConnected ? true : false;
-                return connected;
+                return CrossConnectivity.Current.IsConnected;
             }
             catch (Exception)
             {
@@ -33,10 +31,7 @@ namespace torreTo.Droid.Conexion
         {
             try
             {
-                var ip = true;
-                var ips = await CrossConnectivity.Current.IsReachable(Constants.IP, 5000);
-                ip = ips ? true : false;
-                return ip;
+                return await CrossConnectivity.Current.IsReachable(Constants.IP, 5000);
             }
             catch (Exception)
             {
@@ -46,12 +41,9 @@ namespace torreTo.Droid.Conexion
 
         public async Task<bool> ValidaHost()
         {
-            var host = true;
             try
             {
-                var hosts = await CrossConnectivity.Current.IsRemoteReachable(Constants.Host, int.Parse(Constants.IP_Port), 5000);
-                host = hosts ? true : false;
-                return host;
+                return await CrossConnectivity.Current.IsRemoteReachable(Constants.Host, int.Parse(Constants.IP_Port), 5000);
             }
             catch (Exception)
             {

@@ -76,13 +76,13 @@ namespace torreTo.Droid.JSON
         }
 
 
-        public async Task<List<JsonModelResponse_Horas>> API_Horas(string user_name)
+        public async Task<List<JsonModelResponse_Horas>> API_Horas(string user_id)
         {
             var ItemsJson = new List<JsonModelResponse_Horas>();
             try
             {
                 string endpoint;
-                endpoint = "user_id=" + Uri.EscapeDataString(user_name ?? "");
+                endpoint = "user_id=" + Uri.EscapeDataString(user_id ?? "");
                 var uri = new Uri(string.Format(Constants.Api_Host + Constants.API_Horas + endpoint, string.Empty));
                 var content = new StringContent("application/json");
                 HttpResponseMessage response = null;
@@ -203,19 +203,13 @@ namespace torreTo.Droid.JSON
 
         public async Task<string> API_RegistraMovimiento(string user_name, string latitud, string longitud, string mov)
         {
-            string respuesta = "";
-            var ItemsJson = new List<JsonModelResponse_Login>();
             try
             {
                 string endpoint;
                 endpoint = "user_name=" + Uri.EscapeDataString(user_name ?? "") + "&latitud=" + Uri.EscapeDataString(latitud ?? "") + "&longitud=" + Uri.EscapeDataString(longitud ?? "") + "&mov=" + Uri.EscapeDataString(mov ?? "");
                 var uri = new Uri(string.Format(Constants.Api_Host + Constants.API_RegistraEvento + endpoint, string.Empty));
 
-                var content = new StringContent("application/json");
-
-                var content2 = await client.GetStringAsync(uri);
-                respuesta = content2.ToString();
-                return respuesta;
+                return await client.GetStringAsync(uri);
             }
             catch (Exception)
             {
@@ -225,19 +219,13 @@ namespace torreTo.Droid.JSON
 
         public async Task<string> API_RegistraMovimiento2(string user_name, string latitud, string longitud, string mov, string memo)
         {
-            string respuesta = "";
-            var ItemsJson = new List<JsonModelResponse_Login>();
             try
             {
                 string endpoint;
                 endpoint = "user_name=" + Uri.EscapeDataString(user_name ?? "") + "&latitud=" + Uri.EscapeDataString(latitud ?? "") + "&longitud=" + Uri.EscapeDataString(longitud ?? "") + "&mov=" + Uri.EscapeDataString(mov ?? "") + "&memo=" + Uri.EscapeDataString(memo ?? "");
                 var uri = new Uri(string.Format(Constants.Api_Host + Constants.API_RegistraEvento + endpoint, string.Empty));
 
-                var content = new StringContent("application/json");
-
-                var content2 = await client.GetStringAsync(uri);
-                respuesta = content2.ToString();
-                return respuesta;
+                return await client.GetStringAsync(uri);
             }
             catch (Exception)
             {
@@ -247,19 +235,13 @@ namespace torreTo.Droid.JSON
 
         public async Task<string> API_RegistraMovimientoSegundoPlano(string user_name, string latitud, string longitud)
         {
-            string respuesta = "";
-            var ItemsJson = new List<JsonModelResponse_Login>();
             try
             {
                 string endpoint;
                 endpoint = "user_name=" + Uri.EscapeDataString(user_name ?? "") + "&latitud=" + Uri.EscapeDataString(latitud ?? "") + "&longitud=" + Uri.EscapeDataString(longitud ?? "");
                 var uri = new Uri(string.Format(Constants.Api_Host + Constants.API_RegistraEventoSegundoPlano + endpoint, string.Empty));
 
-                var content = new StringContent("application/json");
-
-                var content2 = await client.GetStringAsync(uri);
-                respuesta = content2.ToString();
-                return respuesta;
+                return await client.GetStringAsync(uri);
             }
             catch (Exception)
             {
