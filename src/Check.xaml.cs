@@ -252,7 +252,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
 
@@ -269,7 +269,7 @@ namespace torreTo.Droid
                 {
 
                     bool esConexion = objValidaConexion.ValidaInternet();
-                    if (Convert.ToBoolean(esConexion) == true)
+                    if (esConexion)
                     {
                         csRastreo objcsRastreo = new csRastreo();
                         string varmsg;
@@ -277,7 +277,7 @@ namespace torreTo.Droid
                         // memo.
                         varmsg = await objcsRastreo.EnviaUbicacion(_user_id, "1");
                         Respuesta.IsVisible = true;
-                        Respuesta.Text = varmsg.ToString();
+                        Respuesta.Text = varmsg;
 
                         btnCheckIn.IsVisible = false;
                         btnCheckOut.IsVisible = false;
@@ -295,7 +295,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("GPS Signal Not Found", " Please Turn ON Location Services  to Check-In / Check Out" + ex.Message.ToString(), "OK");
+                await DisplayAlert("GPS Signal Not Found", " Please Turn ON Location Services  to Check-In / Check Out" + ex.Message, "OK");
             }
         }
 
@@ -307,7 +307,7 @@ namespace torreTo.Droid
                 {
 
                     bool esConexion = objValidaConexion.ValidaInternet();
-                    if (Convert.ToBoolean(esConexion) == true)
+                    if (esConexion)
                     {
                         csRastreo objcsRastreo = new csRastreo();
                         string varmsg;
@@ -319,7 +319,7 @@ namespace torreTo.Droid
                         stackLabel.IsVisible = true;
                         stackMemo.IsVisible = false;
                         Respuesta.IsVisible = true;
-                        Respuesta.Text = varmsg.ToString();
+                        Respuesta.Text = varmsg;
 
                         btnCheckIn.IsVisible = false;
                         btnCheckOut.IsVisible = false;
@@ -337,7 +337,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("GPS Signal Not Found", " Please Turn ON Location Services  to Check-In / Check Out" + ex.Message.ToString(), "OK");
+                await DisplayAlert("GPS Signal Not Found", " Please Turn ON Location Services  to Check-In / Check Out" + ex.Message, "OK");
             }
         }
 
@@ -355,7 +355,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
 
@@ -369,7 +369,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
 
         }
@@ -384,7 +384,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
 
@@ -396,7 +396,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
 
@@ -408,7 +408,7 @@ namespace torreTo.Droid
                 {
 
                     bool esConexion = objValidaConexion.ValidaInternet();
-                    if (Convert.ToBoolean(esConexion) == true)
+                    if (esConexion)
                     {
                         csRastreo objcsRastreo = new csRastreo();
                         string varmsg;
@@ -416,7 +416,7 @@ namespace torreTo.Droid
                         // second-shift check-out.
                         varmsg = await objcsRastreo.EnviaUbicacion(_user_id, "8");
                         Respuesta.IsVisible = true;
-                        Respuesta.Text = varmsg.ToString();
+                        Respuesta.Text = varmsg;
 
                         btnCheckIn.IsVisible = false;
                         btnCheckOut.IsVisible = false;
@@ -433,7 +433,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("GPS Signal Not Found", " Please Turn ON Location Services  to Check-In / Check Out" + ex.Message.ToString(), "OK");
+                await DisplayAlert("GPS Signal Not Found", " Please Turn ON Location Services  to Check-In / Check Out" + ex.Message, "OK");
             }
         }
 
@@ -445,7 +445,7 @@ namespace torreTo.Droid
                 {
 
                     bool esConexion = objValidaConexion.ValidaInternet();
-                    if (Convert.ToBoolean(esConexion) == true)
+                    if (esConexion)
                     {
                         csRastreo objcsRastreo = new csRastreo();
                         string varmsg;
@@ -455,7 +455,7 @@ namespace torreTo.Droid
                         stackLabel.IsVisible = true;
                         stackMemo.IsVisible = false;
                         Respuesta.IsVisible = true;
-                        Respuesta.Text = varmsg.ToString();
+                        Respuesta.Text = varmsg;
 
                         btnCheckIn.IsVisible = false;
                         btnCheckOut.IsVisible = false;
@@ -474,7 +474,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("GPS Signal Not Found", " Please Turn ON Location Services  to Check-In / Check Out" + ex.Message.ToString(), "OK");
+                await DisplayAlert("GPS Signal Not Found", " Please Turn ON Location Services  to Check-In / Check Out" + ex.Message, "OK");
             }
         }
 
@@ -486,7 +486,7 @@ namespace torreTo.Droid
                 {
 
                     bool esConexion = objValidaConexion.ValidaInternet();
-                    if (Convert.ToBoolean(esConexion) == true)
+                    if (esConexion)
                     {
                         string varmsg;
                         // Flag "5" closes a shift left open from the earlier period. It goes
@@ -497,7 +497,7 @@ namespace torreTo.Droid
                         stackLabel.IsVisible = true;
                         stackMemo.IsVisible = false;
                         Respuesta.IsVisible = true;
-                        Respuesta.Text = varmsg.ToString();
+                        Respuesta.Text = varmsg;
 
                         btnCheckIn.IsVisible = false;
                         btnCheckOut.IsVisible = false;
@@ -516,7 +516,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("GPS Signal Not Found", " Please Turn ON Location Services  to Check-In / Check Out" + ex.Message.ToString(), "OK");
+                await DisplayAlert("GPS Signal Not Found", " Please Turn ON Location Services  to Check-In / Check Out" + ex.Message, "OK");
             }
         }
 
@@ -533,7 +533,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
 
@@ -545,7 +545,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
 
@@ -557,7 +557,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
 

@@ -55,10 +55,10 @@ namespace torreTo.Droid
                 await Navigation.PushModalAsync(new Manager());
 
             }
-            catch (Exception xxx)
+            catch (Exception ex)
             {
 
-                await DisplayAlert("Uh oh", xxx.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
 

@@ -43,7 +43,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
 
@@ -83,7 +83,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
 
@@ -98,7 +98,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
 

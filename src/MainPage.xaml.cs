@@ -86,7 +86,7 @@ namespace torreTo.Droid
 
                 // ValidaInternet only gates the request; a connection lost during the call
                 // surfaces as an exception in the catch below.
-                if (Convert.ToBoolean(statVal))
+                if (statVal)
                 {
 
                     List<JsonModelResponse_Login> lstLogin = null;
@@ -175,7 +175,7 @@ namespace torreTo.Droid
             {
                 // Any failure in the lookup, network call or navigation ends here, with the
                 // exception message shown to the user.
-                await DisplayAlert("Uh oh MP6.0", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh MP6.0", ex.Message, "OK");
             }
 
 
@@ -190,7 +190,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh MP4.0", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh MP4.0", ex.Message, "OK");
             }
 
 
@@ -204,7 +204,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh MP4.0", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh MP4.0", ex.Message, "OK");
             }
 
 
@@ -218,7 +218,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh MP4.0", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh MP4.0", ex.Message, "OK");
             }
 
 

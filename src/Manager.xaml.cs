@@ -116,7 +116,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh 1.0", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh 1.0", ex.Message, "OK");
             }
         }
         private async void BtnExit_Clicked(System.Object sender, System.EventArgs e)
@@ -129,7 +129,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh 2.0", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh 2.0", ex.Message, "OK");
             }
         }
 
@@ -141,7 +141,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh 3.0", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh 3.0", ex.Message, "OK");
             }
         }
 
@@ -153,7 +153,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh 4.0", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh 4.0", ex.Message, "OK");
             }
         }
 
@@ -166,7 +166,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh 5.0", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh 5.0", ex.Message, "OK");
             }
         }
 
@@ -178,7 +178,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh 6.0", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh 6.0", ex.Message, "OK");
             }
         }
 

@@ -54,7 +54,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", $"{ex.Message}", "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
 
@@ -67,7 +67,7 @@ namespace torreTo.Droid
             try
             {
                 bool bConexion = objValidaConexion.ValidaInternet();
-                if (Convert.ToBoolean(bConexion)) //Valida Conexion a internet
+                if (bConexion) //Valida Conexion a internet
                 {
                     csRastreo objRastreo = new csRastreo();
                     var resultado = await objRastreo.EnviaUbicacion(_user_id, "3"); //3 Salida PTO time
@@ -77,16 +77,16 @@ namespace torreTo.Droid
                     PTOConfirm.IsVisible = true;
 
                     // The server's reply replaces the "PTO Confirm" label text, shown from now on.
-                    PTOConfirm.Text = resultado.ToString();
+                    PTOConfirm.Text = resultado;
                 }
                 else
                 {
-                    await DisplayAlert("Uh oh", $"Error internet connection", "OK");
+                    await DisplayAlert("Uh oh", "Error internet connection", "OK");
                 }
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", $"{ex.Message}", "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
 
@@ -101,7 +101,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", $"{ex.Message}", "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
 
@@ -114,7 +114,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", $"{ex.Message}", "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
     }

@@ -77,7 +77,7 @@ namespace torreTo.Droid
 			}
 			catch (Exception error)
 			{
-				await DisplayAlert("Uh oh", error.Message.ToString(), "OK");
+				await DisplayAlert("Uh oh", error.Message, "OK");
 			}
 		}
 
@@ -89,7 +89,7 @@ namespace torreTo.Droid
 			}
 			catch (Exception error)
 			{
-				await DisplayAlert("Uh oh", error.Message.ToString(), "OK");
+				await DisplayAlert("Uh oh", error.Message, "OK");
 			}
 
 		}
@@ -107,7 +107,7 @@ namespace torreTo.Droid
 			}
 			catch (Exception error)
 			{
-				await DisplayAlert("Uh oh", error.Message.ToString(), "OK");
+				await DisplayAlert("Uh oh", error.Message, "OK");
 			}
 
 		}
@@ -141,7 +141,7 @@ namespace torreTo.Droid
 			}
 			catch (Exception error)
 			{
-				await DisplayAlert("Uh oh", error.Message.ToString(), "OK");
+				await DisplayAlert("Uh oh", error.Message, "OK");
 			}
 		}
 	}

@@ -97,7 +97,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
         #endregion
@@ -112,7 +112,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
         #endregion
@@ -131,7 +131,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
         #endregion
@@ -171,7 +171,7 @@ namespace torreTo.Droid
 
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
 

@@ -18,7 +18,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                DisplayAlert("Uh oh", ex.Message.ToString(), "OK");
+                DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
         private async void BtnExit_Clicked(object sender, EventArgs e)
@@ -30,7 +30,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
 

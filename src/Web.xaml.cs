@@ -28,9 +28,9 @@ namespace torreTo.Droid
                 await Navigation.PushModalAsync(new Manager());             
 
             }
-            catch (Exception se)
+            catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", se.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }        
     }

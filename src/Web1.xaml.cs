@@ -29,9 +29,9 @@ namespace torreTo.Droid
                 await Navigation.PushModalAsync(new Check());
 
             }
-            catch (Exception se)
+            catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", se.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
     }

@@ -27,9 +27,9 @@ namespace torreTo.Droid
                 await Navigation.PushModalAsync(new MainPage());
 
             }
-            catch (Exception se)
+            catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", se.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
     }

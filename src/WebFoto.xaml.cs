@@ -58,7 +58,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
         }
 
@@ -194,7 +194,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Photo", ex.Message.ToString(), "OK");
+                await DisplayAlert("Photo", ex.Message, "OK");
 
             }
         }

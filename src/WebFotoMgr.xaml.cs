@@ -72,7 +72,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Uh oh", ex.Message.ToString(), "OK");
+                await DisplayAlert("Uh oh", ex.Message, "OK");
             }
 
         }
@@ -220,7 +220,7 @@ namespace torreTo.Droid
             }
             catch (Exception ex)
             {
-                await DisplayAlert("Photo", ex.Message.ToString(), "OK");
+                await DisplayAlert("Photo", ex.Message, "OK");
             }
 
         }
