@@ -490,9 +490,9 @@ namespace torreTo.Droid
                     {
                         string varmsg;
                         // Flag "5" closes a shift left open from the earlier period. It goes
-                        // through EnviaUbicacion2 and the page-wide tracker, unlike the other
-                        // punches.
-                        varmsg = await objcsRastreo.EnviaUbicacion2(_user_id, "5", Memo.Text);
+                        // through EnviaUbicacionTurnoNoche and the page-wide tracker, unlike the
+                        // other punches.
+                        varmsg = await objcsRastreo.EnviaUbicacionTurnoNoche(_user_id, "5", Memo.Text);
 
                         stackLabel.IsVisible = true;
                         stackMemo.IsVisible = false;

@@ -54,7 +54,7 @@ namespace torreTo.Tests
                 App.JsonManager.API_RegistraMovimiento("ana", "40.5", "-3.25", "1").Wait();
                 Assert.Contains("  row: 100 Main St | 1 | 1\n", Telefono.Ultimo(telefono.Ejecutar("tap btnExit", "tap btnEdificios")));
 
-                App.JsonManager.API_RegistraMovimiento2("ana", "40.5", "-3.25", "2", "").Wait();
+                App.JsonManager.API_RegistraMovimientoMemo("ana", "40.5", "-3.25", "2", "").Wait();
                 Assert.Contains("  row: 100 Main St | 1 | 0\n", Telefono.Ultimo(telefono.Ejecutar("tap btnExit", "tap btnEdificios")));
             }
         }

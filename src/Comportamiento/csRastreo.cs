@@ -35,7 +35,7 @@ namespace torreTo.Droid.Comportamiento
         /// <summary>
         /// Night-shift check-out (flag 5): the local row is dated yesterday, the shift it closes.
         /// </summary>
-        public async Task<string> EnviaUbicacion2(string user_id, string bandera, string memo)
+        public async Task<string> EnviaUbicacionTurnoNoche(string user_id, string bandera, string memo)
         {
             return await EnviaCheckOut(user_id, bandera, memo, DateTime.Today.AddDays(-1));
         }
@@ -59,7 +59,7 @@ namespace torreTo.Droid.Comportamiento
         private async Task<string> EnviaCheckOut(string user_id, string bandera, string memo, DateTime fecha)
         {
             Position objPosicion = await ObtenPosicion();
-            string respuesta = await App.JsonManager.API_RegistraMovimiento2(user_id, Texto(objPosicion.Latitude), Texto(objPosicion.Longitude), bandera, memo);
+            string respuesta = await App.JsonManager.API_RegistraMovimientoMemo(user_id, Texto(objPosicion.Latitude), Texto(objPosicion.Longitude), bandera, memo);
             await RegistraLocal(user_id, fecha, bandera, objPosicion);
             await App.Database.RegistraCheckOut(user_id);
             return respuesta;

@@ -217,7 +217,7 @@ namespace torreTo.Droid.JSON
             }
         }
 
-        public async Task<string> API_RegistraMovimiento2(string user_name, string latitud, string longitud, string mov, string memo)
+        public async Task<string> API_RegistraMovimientoMemo(string user_name, string latitud, string longitud, string mov, string memo)
         {
             try
             {
