@@ -30,10 +30,10 @@ namespace torreTo.Droid
         /// </summary>
         protected override async void OnAppearing()
         {
-            var t = await App.Database.GetUsuario();
+            var lstUser = await App.Database.GetUsuario();
 
             // Requires at least one stored user row; the first row's company is used.
-            empresa = t[0].empresa;
+            empresa = lstUser[0].empresa;
 
             empresa1.Text = empresa;
             var edificios_empresa = await App.JsonManager.API_Edificio(empresa);

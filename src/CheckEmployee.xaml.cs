@@ -35,17 +35,17 @@ namespace torreTo.Droid
 
             empresa1.Text = empresa;
 
-            List<JsonModelResponse_Edificio> _edificio = null;
+            List<JsonModelResponse_Edificio> _edificios = null;
 
-            _edificio = await App.JsonManager.API_Edificio(empresa);
+            _edificios = await App.JsonManager.API_Edificio(empresa);
 
             // The picker is emptied first, so returning to this page lists each building once.
             edificio.Items.Clear();
-            edificioCve = new string[_edificio.Count];
-            if (_edificio.Count > 0)
+            edificioCve = new string[_edificios.Count];
+            if (_edificios.Count > 0)
             {
                 int id = 0;
-                foreach (var ed in _edificio)
+                foreach (var ed in _edificios)
                 {
                     // Address and key are added together at the same index, and the key array must
                     // stay in step with the picker items.
@@ -66,13 +66,13 @@ namespace torreTo.Droid
                 // picker item.
                 cveEdificio = edificioCve[index];
 
-                List<JsonModelResponse_Empleados> _edificios = null;
+                List<JsonModelResponse_Empleados> _empleados = null;
 
-                _edificios = await App.JsonManager.API_Empleados(empresa, cveEdificio);
+                _empleados = await App.JsonManager.API_Empleados(empresa, cveEdificio);
                 // Clearing the source first makes the list rebind even when the new list replaces
                 // an earlier one.
                 lista.ItemsSource = null;
-                lista.ItemsSource = _edificios;
+                lista.ItemsSource = _empleados;
             }
 
         }

@@ -17,7 +17,7 @@ namespace torreTo.Droid
         public string empresa { get; set; }
         public string cveEmpleado { get; set; }
 
-        public string[] edificioCve = new string[160];
+        public string[] empleadoCve = new string[160];
 
         /// <summary>
         /// The picker is emptied each time the page appears, then the picker and id array are both
@@ -39,13 +39,13 @@ namespace torreTo.Droid
                     empleado.Items.Add(itemEmpleado.apellido+" "+itemEmpleado.nombre);
                     // The array starts at 160 slots and grows to length*2+1 when full, e.g. 160
                     // becomes 321, so any list size fits.
-                    if (i >= edificioCve.Length)
+                    if (i >= empleadoCve.Length)
                     {
-                        Array.Resize(ref edificioCve, edificioCve.Length * 2 + 1);
+                        Array.Resize(ref empleadoCve, empleadoCve.Length * 2 + 1);
                     }
-                    // edificioCve holds ids in the same order as the picker items, so picker index
-                    // i maps to edificioCve[i]; that order must not change.
-                    edificioCve[i] = itemEmpleado.id;
+                    // empleadoCve holds ids in the same order as the picker items, so picker index
+                    // i maps to empleadoCve[i]; that order must not change.
+                    empleadoCve[i] = itemEmpleado.id;
                     i++;
                 }
             }
@@ -58,20 +58,20 @@ namespace torreTo.Droid
             // SelectedIndex is -1 when nothing is chosen; that case leaves the fields unchanged.
             if (selectedIndex > -1)
             {
-                cveEmpleado = edificioCve[(selectedIndex)];
+                cveEmpleado = empleadoCve[selectedIndex];
                 List<JsonModelResponse_EmpleadosDatos> EmpleadosDatos = null;
-                EmpleadosDatos = await App.JsonManager.API_EmpleadosDatos((cveEmpleado));
+                EmpleadosDatos = await App.JsonManager.API_EmpleadosDatos(cveEmpleado);
                 if (EmpleadosDatos.Count > 0)
                 {
-                    string ubicacion = string.Empty;
+                    string fotoNombre = string.Empty;
 					// With several records, the last one's values are what stay on screen.
 					foreach (var itemUser in EmpleadosDatos)
 					{
                         statusValor.Text = itemUser.activo.ToString();
                         ingresoValor.Text = itemUser.ingreso.ToString();
                         edificioValor.Text = itemUser.edificio.ToString();
-                        ubicacion = itemUser.foto.ToString();
-                        foto.Source = JSON.Constants.API_FotoPerfil + ubicacion;
+                        fotoNombre = itemUser.foto.ToString();
+                        foto.Source = JSON.Constants.API_FotoPerfil + fotoNombre;
 					}
                 }
             }
