@@ -63,10 +63,10 @@ namespace torreTo.Droid
                 // employee-data API result; an empty result leaves the name empty.
                 if (string.IsNullOrEmpty(tbluser_foto) == true)
                 {
-                    List<JsonModelResponse_EmpleadosDatos> varEmpleaado = null;
-                    varEmpleaado = await App.JsonManager.API_EmpleadosDatos(tbluser_user_id);
-                    if (varEmpleaado.Count > 0)
-                        tbluser_foto = varEmpleaado[0].foto;
+                    List<JsonModelResponse_EmpleadosDatos> varEmpleado = null;
+                    varEmpleado = await App.JsonManager.API_EmpleadosDatos(tbluser_user_id);
+                    if (varEmpleado.Count > 0)
+                        tbluser_foto = varEmpleado[0].foto;
                 }
 
 
@@ -95,11 +95,6 @@ namespace torreTo.Droid
         {
             //COnsulta para validar sie existe registro en el dia
             var varSel = await App.Database.GetMovimientoPorFechaUsuario(_user_id);
-            // varFecha and horaAct are computed but do not affect which buttons are shown.
-            string varFecha = DateTime.Now.ToString("dd/MM/yyyy"); ;
-
-            string horaPrev = DateTime.Now.ToString("HH");
-            int horaAct = int.Parse(horaPrev);
 
             int indexOC = 0;
             // A second punch set from a separate query; it only matters when varSel is empty,

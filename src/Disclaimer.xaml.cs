@@ -52,11 +52,9 @@ namespace torreTo.Droid
             var User = await App.Database.GetUsuario();
             if (User.Count >= 1)
             {
-                var _User_id = User[0].user_id;
-                _user_id = _User_id;
+                _user_id = User[0].user_id;
                 _rol = User[0].rol;
-                var _empresa = User[0].empresa;
-                empresa.Text = _empresa;
+                empresa.Text = User[0].empresa;
             }
 
         }
@@ -67,7 +65,7 @@ namespace torreTo.Droid
             {
                // Acceptance is recorded before navigating, so a failure here shows the alert and
                // leaves the user on this page.
-               var registra_disclaimer = await App.Database.RegistraDisclaimerAceptado(_user_id);
+               await App.Database.RegistraDisclaimerAceptado(_user_id);
                 
                 // Only role "1" opens the check-in screen; any other value, including null when no
                 // user was loaded, opens the manager screen.

@@ -38,7 +38,7 @@ namespace torreTo.Droid
 
         async void btnLoginHandle_Clicked(object sender, EventArgs e)
         {
-            string GetUserid = "";
+            string userIdGuardado = "";
 
 
 
@@ -49,13 +49,13 @@ namespace torreTo.Droid
 
                 if (lstUserD.Count >= 1)
                 {
-                    GetUserid = lstUserD[0].user_id;
+                    userIdGuardado = lstUserD[0].user_id;
                 }
                 else
                 {
                     // Placeholder id for a device with no stored user; the mismatch check below
                     // only runs when a stored user exists, so this value is never compared.
-                    GetUserid = "****";
+                    userIdGuardado = "****";
                 }
 
 
@@ -72,10 +72,10 @@ namespace torreTo.Droid
                 // The one-user-per-device rule applies only once a profile is stored; on a fresh
                 // install any user id may log in, and the first successful login claims the
                 // device.
-                if (lstUserD.Count >= 1 && UserIDEntry.Text != GetUserid)
+                if (lstUserD.Count >= 1 && UserIDEntry.Text != userIdGuardado)
                 {
                     await DisplayAlert("Alert!!!", "Only one user id is accepted per device", "OK");
-                    UserIDEntry.Text = string.Empty; ;
+                    UserIDEntry.Text = string.Empty;
                     PasswordEntry.Text = string.Empty;
                     return; 
 
@@ -123,7 +123,7 @@ namespace torreTo.Droid
                         // role check.
                         if (!string.IsNullOrEmpty(_usuarioId))
                         {
-                            List<tblUser> lisUser = await App.Database.RegistraUsuario(_usuarioId, _myName, _myLastname, _myAdres, _myCompany, _myRol, _myPhoto);
+                            await App.Database.RegistraUsuario(_usuarioId, _myName, _myLastname, _myAdres, _myCompany, _myRol, _myPhoto);
 
                         }
 

@@ -44,7 +44,6 @@ namespace torreTo.Droid
             {
                 string userId = ListUser[0].user_id;
                 string userNombre = ListUser[0].nombre + " " + ListUser[0].lastname;
-                string userMgr = ListUser[0].direccion;
                 string empresa = ListUser[0].empresa;
                 string foto = ListUser[0].foto;
 
@@ -53,12 +52,12 @@ namespace torreTo.Droid
                 // this user; an empty list leaves it empty.
                 if (String.IsNullOrEmpty(foto))
                 {
-                    List<JsonModelResponse_EmpleadosDatos> jsonEmpledatos = null;
+                    List<JsonModelResponse_EmpleadosDatos> jsonEmpleadoDatos = null;
 
-                    jsonEmpledatos = await App.JsonManager.API_EmpleadosDatos(userId);
+                    jsonEmpleadoDatos = await App.JsonManager.API_EmpleadosDatos(userId);
 
-                    if (jsonEmpledatos.Count > 0)
-                        foto = jsonEmpledatos[0].foto;
+                    if (jsonEmpleadoDatos.Count > 0)
+                        foto = jsonEmpleadoDatos[0].foto;
                 }
 
                 _user_id = userId;
@@ -83,14 +82,14 @@ namespace torreTo.Droid
 
                 // Each record overwrites the labels, so with several records only the last one is
                 // shown.
-                foreach (JsonModelResponse_Empleador empler in jsonListaEmpleador)
+                foreach (JsonModelResponse_Empleador empleador in jsonListaEmpleador)
                 {
-                    user_id = empler.user_id.ToString();
-                    nombre = empler.nombre.ToString();
-                    last = empler.lastname.ToString();
-                    _numEdificios = empler.numEdificios.ToString();
-                    _empresa = empler.empresa.ToString();
-                    _numEmpleados = empler.numEmpleados.ToString();
+                    user_id = empleador.user_id.ToString();
+                    nombre = empleador.nombre.ToString();
+                    last = empleador.lastname.ToString();
+                    _numEdificios = empleador.numEdificios.ToString();
+                    _empresa = empleador.empresa.ToString();
+                    _numEmpleados = empleador.numEmpleados.ToString();
 
 
                     // The status text is fixed and is set whenever any employer record comes back,
@@ -98,8 +97,8 @@ namespace torreTo.Droid
                     statusValor.Text = "Active Employer";
                     numOfficeValor.Text = _numEdificios;
                     numEmployeesValor.Text = _numEmpleados;
-                    dueDateValor.Text = empler.dueDate.ToString();
-                    balanceValor.Text = empler.balance.ToString();
+                    dueDateValor.Text = empleador.dueDate.ToString();
+                    balanceValor.Text = empleador.balance.ToString();
                 }
 
             }

@@ -43,7 +43,6 @@ namespace torreTo.Droid
                     // below is required.
                     var _user_id = usuarios[0].user_id;
                     var name = usuarios[0].nombre + "  " + usuarios[0].lastname;
-                    var direccion = usuarios[0].direccion;
 
                     PTOnombre.Text = name;
                     this._user_id = _user_id;

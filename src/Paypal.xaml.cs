@@ -33,8 +33,8 @@ namespace torreTo.Droid
                 return;
             string id = varSel[0].user_id;
 
-            List<JsonModelResponse_Empleador> eL = null;
-            eL = await App.JsonManager.API_Empleador(id);
+            List<JsonModelResponse_Empleador> lstEmpleador = null;
+            lstEmpleador = await App.JsonManager.API_Empleador(id);
 
 
             string usuario = string.Empty;
@@ -47,7 +47,7 @@ namespace torreTo.Droid
 
             // Each pass overwrites the fields, so only the last employer in the response is kept;
             // with an empty list balance stays empty.
-            foreach (JsonModelResponse_Empleador empleador in eL)
+            foreach (JsonModelResponse_Empleador empleador in lstEmpleador)
             {
                 usuario = empleador.user_id.ToString();
                 nombre = empleador.nombre.ToString();
@@ -63,7 +63,6 @@ namespace torreTo.Droid
             empleado = varSel[0].user_id;
             // Replaces the company read from the service with the locally stored one.
             company = varSel[0].empresa;
-            string nEmpleadorF = empleado + company;
 
 
             // The balance is appended to the link as its last path segment.

@@ -123,8 +123,7 @@ namespace torreTo.Droid
 				}
 				else if(pass1.Text == pass2.Text)
 				{
-					List<JsonModelResponse_Login> _jsonResponse = null;
-					_jsonResponse = await App.JsonManager.API_Password(_user_id, pass1.Text);
+					await App.JsonManager.API_Password(_user_id, pass1.Text);
 
 					await DisplayAlert("Password Changed !!", "Next time you login use the new password ", "OK");
 				}

@@ -60,7 +60,7 @@ namespace torreTo.Droid
                     JsonDatosEmpleado = await App.JsonManager.API_EmpleadosDatos(userId);
 
                     if (JsonDatosEmpleado.Count > 0)
-                        fotoNombre = (JsonDatosEmpleado[0].foto);
+                        fotoNombre = JsonDatosEmpleado[0].foto;
 
 
                 }
@@ -151,8 +151,7 @@ namespace torreTo.Droid
                 else if (pass1.Text == pass2.Text)
                 {
                     //llamamos al manager del api
-                    List<Models.JsonModelResponse_Login> JsonDataLogin = null;
-                    JsonDataLogin = await App.JsonManager.API_Password(_user_id, pass1.Text);
+                    await App.JsonManager.API_Password(_user_id, pass1.Text);
                     await DisplayAlert("Password Changed !!", "Next time you login use the new password ", "OK");
                 }
                 else

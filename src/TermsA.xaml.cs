@@ -35,8 +35,7 @@ namespace torreTo.Droid
             // visit).
             if (result.Count >= 1)
             {
-                var _userid = result[0].user_id;
-                _user_id = _userid;
+                _user_id = result[0].user_id;
                 _rol = result[0].rol;
             }
         }

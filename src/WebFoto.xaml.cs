@@ -123,9 +123,7 @@ namespace torreTo.Droid
             // never reused.
             Image1.Source = ImageSource.FromStream(() =>
             {
-                var stream = file.GetStream();
-
-                return stream;
+                return file.GetStream();
             });
             // The select button only appears after a photo was picked, so btnOk_Clicked runs with
             // file set.
@@ -157,21 +155,21 @@ namespace torreTo.Droid
 
             try
             {
-                Byte[] b1;
+                byte[] imagen;
                 using (var stream = file.GetStream())
-                    b1 = ReadFully(stream);
+                    imagen = ReadFully(stream);
 
                 // Parameters are appended directly, so Constants.API_RegistraFoto must already end
                 // in a query start such as "?".
-                string urlRegistraFoto = $"{Constants.API_RegistraFoto}" + "user=" + empleado + "&empresa=" + empresa + "&tipo=" + fotoTipo;
+                string urlRegistraFoto = Constants.API_RegistraFoto + "user=" + empleado + "&empresa=" + empresa + "&tipo=" + fotoTipo;
 
                 // string.Format only changes the URL if it contains "{0}", which becomes empty.
                 // Any other brace in the URL makes it throw.
-                var url1 = new Uri(string.Format(urlRegistraFoto, string.Empty));
+                var uri = new Uri(string.Format(urlRegistraFoto, string.Empty));
 
                 // The quotes become part of the Content-Disposition name and filename values.
-                content.Add(new ByteArrayContent(b1), "\"file\"", "\"" + file.Path + "\"");
-                var response = await httpClient.PostAsync(url1, content);
+                content.Add(new ByteArrayContent(imagen), "\"file\"", "\"" + file.Path + "\"");
+                var response = await httpClient.PostAsync(uri, content);
 
                 var resultStr = await response.Content.ReadAsStringAsync();
 
@@ -179,7 +177,7 @@ namespace torreTo.Droid
                 {
                     // The local user record changes only after the server returns a success
                     // status. It keeps the earlier photo name otherwise.
-                    var listaUser = await App.Database.ActualizaUsuario(empleado, nombre, lastname, direccion, empresa, rol, fotoName);
+                    await App.Database.ActualizaUsuario(empleado, nombre, lastname, direccion, empresa, rol, fotoName);
 
 
                     await DisplayAlert("Photo", " photo updated", "OK");

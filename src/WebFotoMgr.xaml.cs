@@ -59,8 +59,6 @@ namespace torreTo.Droid
             rol = UsuarioData[0].rol;
             fotoName = UsuarioData[0].foto;
 
-            var archivo = empleado + empresa;
-
         }
         async void BtnExit_Clicked(System.Object sender, System.EventArgs e)
         {
@@ -141,8 +139,7 @@ namespace torreTo.Droid
             Image1.Source = ImageSource.FromStream(() =>
             {
 
-                var stream = file.GetStream();
-                return stream;
+                return file.GetStream();
             });
 
             // The confirm button appears only after a photo was picked, which keeps file set
@@ -180,7 +177,6 @@ namespace torreTo.Droid
             try
             {
 
-                MemoryStream ms = new MemoryStream();
                 byte[] imagen;
                 using (var stream = file.GetStream())
                     imagen = ReadFully(stream);
@@ -196,17 +192,15 @@ namespace torreTo.Droid
                 var response = await httpClient.PostAsync(uri, form);
 
                 var content = await response.Content.ReadAsStringAsync();
-                var result = content;
 
                 // The local profile is updated only after the server accepts the upload, so the
                 // stored name never points at a photo the server refused.
                 if (response.IsSuccessStatusCode)
                 {
 
-                    List<tblUser> data5;
-                    data5 = await App.Database.ActualizaUsuario(empleado, nombre,lastname,direccion,empresa,rol,fotoName);
+                    await App.Database.ActualizaUsuario(empleado, nombre,lastname,direccion,empresa,rol,fotoName);
 
-                    await DisplayAlert("Photo", ""+" photo updated", "OK");
+                    await DisplayAlert("Photo", " photo updated", "OK");
                 }
                 else
                 {
