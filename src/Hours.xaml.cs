@@ -142,7 +142,7 @@ namespace torreTo.Droid
             end2.Text = this.hora2TOUT[indiceActual];
             ot.Text = this.OT[indiceActual];
 
-            string min1 = "";
+            string minTexto = "";
             // Parsed with the current culture; only the display uses en-US.
             DateTime tempDate = Convert.ToDateTime(this.fecha[indiceActual]);
 
@@ -223,9 +223,9 @@ namespace torreTo.Droid
                 // shows as "2:05".
                 if (min < 10)
                 {
-                    min1 = "0";
-                    min1 = min1 + Convert.ToString(min);
-                    totalCantidad.Text = Convert.ToString(hora) + ":" + min1;
+                    minTexto = "0";
+                    minTexto = minTexto + Convert.ToString(min);
+                    totalCantidad.Text = Convert.ToString(hora) + ":" + minTexto;
                 }
                 else
                 {
